@@ -1,0 +1,7 @@
+public static class CARewardHelper
+{
+    public static void Init()
+    {
+
+    }
+}

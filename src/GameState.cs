@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum GameState {
+	WaitOpening,
+	Opening,
+	Playing,
+	Pause,
+	GameOver,
+	GameClear,
+}

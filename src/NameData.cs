@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class NameData
+{
+	public const string SCORE_UNIT = "%";
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum PastApp {
+	GoalGod,
+	GoalGod2,
+}

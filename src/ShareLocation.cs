@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ShareLocation  {
+    Title,
+    Result,
+    Clear,
+    Miss
+}

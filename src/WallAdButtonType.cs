@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//壁広告ボタンタイプ
+public enum WallAdButtonType {
+	Icon,
+	Button
+}
