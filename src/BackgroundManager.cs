@@ -83,10 +83,10 @@ public class BackgroundManager : SingletonMonoBehaviour<BackgroundManager> {
 			t.GetComponent<UISprite> ().MakePixelPerfect ();
 			t.GetComponent<UISprite>().depth = Random.Range( 100, 120 );
 
-			if(CacheManager.instance.StageNo == 4){
+			if(CacheManager.Instance.StageNo == 4){
 				t.transform.addLocalPosition (Random.Range( -50, 50), Random.Range( -100 , 600 ), 0f);
 			}
-			else if(CacheManager.instance.StageNo == 5){
+			else if(CacheManager.Instance.StageNo == 5){
 				t.transform.addLocalPosition (Random.Range( -50, 50), Random.Range( 200 , 500 ), 0f);
 				if( t.transform.localPosition.x >= 0 )
 				{
@@ -95,7 +95,7 @@ public class BackgroundManager : SingletonMonoBehaviour<BackgroundManager> {
 					t.GetComponent<UISprite>().flip = UIBasicSprite.Flip.Horizontally;
 				}
 			}
-			else if(CacheManager.instance.StageNo == 6){
+			else if(CacheManager.Instance.StageNo == 6){
 				t.transform.addLocalPosition (Random.Range( -100, 100), Random.Range( 100 , 150 ), 0f);
 			}
 			else{

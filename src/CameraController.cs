@@ -180,6 +180,6 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
 	private IEnumerator showEndingAnimation()
 	{
 		yield return new WaitForSeconds(0.25f);
-        SingletonMonoBehaviour<PlayerController>.instance.stop();
+        SingletonMonoBehaviour<PlayerController>.Instance.stop();
 	}
 }

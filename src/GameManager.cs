@@ -110,7 +110,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 		{
 			SingletonMonoBehaviour<MapManager>.Instance.ObjectPool.StopAllTween();
 		}
-		SingletonMonoBehaviour<PlayerController>.Instance.Player.ChangeBody(isCollision ? Player.BodyType.Collapsing : Player.BodyType.Ending);
+		SingletonMonoBehaviour<PlayerController>.Instance.Player.ChangeBody(isCollision ? Player.BodyType.CollisionDeath : Player.BodyType.Ending);
 		
 		GameEnd(false);
 	}

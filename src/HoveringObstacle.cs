@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using StageData;
+using static StageData;
 using UnityEngine;
 
 public class HoveringObstacle : LinearMovementObstacle

@@ -1,5 +1,5 @@
 using UnityEngine;
-using StageData;
+using static StageData;
 
 public class LinearMovementObstacle : MapObject
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using StageData;
+using static StageData;
 
 public class Missile : LinearMovementObstacle
 {

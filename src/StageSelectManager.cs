@@ -133,7 +133,7 @@ public class StageSelectManager : SingletonMonoBehaviour<StageSelectManager>
 			return;
 		}
 
-        SingletonMonoBehaviour<SEManager>.instance.PlaySE("SE_Button");
+        SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Button");
 		
 		int stageNo = UIButton.current.gameObject.GetComponent<StageSelectButtonAssistant>().StageNo;
 		SingletonMonoBehaviour<CacheManager>.Instance.StageNo = stageNo;

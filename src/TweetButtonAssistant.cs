@@ -18,7 +18,7 @@ public class TweetButtonAssistant : UIButtonAssistant
 
 		if (location == ShareLocation.Result) // リザルト画面ならクリア・ゲームオーバーで保存した文章を変更する
 		{
-			location = (CacheManager.Instance.IsClear ? ShareLocation.GameClear : ShareLocation.GameOver);
+			location = (CacheManager.Instance.IsClear ? ShareLocation.Clear : ShareLocation.Miss);
 		}
 
 		ShareManager.Instance.Tweet(location);

@@ -71,7 +71,7 @@ public class VerticalHammer : RotationObstacle
   protected override void OnFinishedRotaion()
   {
     base.OnFinishedRotaion();
-    SingletonMonoBehaviour<CameraController>.Instance.Shake(transform.position.z);
+    SingletonMonoBehaviour<CameraController>.Instance.Shake(transform.position.z, 1.0f);
   }
 
   protected override void LateUpdate()
