@@ -26,6 +26,7 @@ namespace UnityEngine
         /// <summary>Empties the world: objects, scenes, resources, time, input and screen.</summary>
         public static void Reset()
         {
+            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects = new List<GameObject>();
             pendingDestroys.Clear(); scenes.Clear(); resourceLoaders.Clear(); resources.Clear();
             pendingLoad = null; holdAwake = 0; Errors.Clear();
@@ -34,6 +35,9 @@ namespace UnityEngine
             SystemInfo.deviceModel = "Android Phone";
             Physics.Reset();
         }
+
+        /// <summary>Any live object by name, active or not (a native message reaches it by name).</summary>
+        public static GameObject FindAny(string name) => Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy) ?? Objects.FirstOrDefault(g => g.name == name);
 
         internal static void Register(GameObject go) => objects.Add(go);
 

@@ -200,14 +200,15 @@ namespace UnityEngine
         public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
-    // Piecewise curve through its keys, smoothed with a cubic ease between each pair.
+    // Piecewise curve through its keys, eased between each pair (straight for Linear).
     [Serializable]
     public class AnimationCurve
     {
         public Keyframe[] keys;
+        bool linear;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
         public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
+        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)) { linear = true };
         public float Evaluate(float t)
         {
             if (keys == null || keys.Length == 0) return 0;
@@ -217,7 +218,7 @@ namespace UnityEngine
                 if (t <= keys[i].time)
                 {
                     float u = (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time);
-                    u = u * u * (3 - 2 * u);
+                    if (!linear) u = u * u * (3 - 2 * u);
                     return keys[i - 1].value + (keys[i].value - keys[i - 1].value) * u;
                 }
             }

@@ -1,0 +1,38 @@
+// The start: hosts the game in the console. Options: --screen WxH, --device MODEL, --prefs PATH.
+// Reads one command a line from standard input (wait S, click NAME, tap, drag DX, swipe left|right,
+// send OBJECT METHOD ARG, background, foreground, look [NAME]) and prints what happens.
+using System;
+
+namespace Play
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int width = 640, height = 1136;
+            string device = "Android Phone", prefs = null;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--screen":
+                        var size = args[i + 1].Split('x');
+                        width = int.Parse(size[0]);
+                        height = int.Parse(size[1]);
+                        break;
+                    case "--device": device = args[i + 1]; break;
+                    case "--prefs": prefs = args[i + 1]; break;
+                    default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+                }
+            }
+            Host.Start(width, height, device, prefs);
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                Console.WriteLine("> " + line);
+                if (!Host.Command(line)) Console.WriteLine("unknown command: " + line);
+            }
+            return 0;
+        }
+    }
+}

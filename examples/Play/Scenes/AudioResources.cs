@@ -1,0 +1,7 @@
+namespace Play
+{
+    public static class AudioResources
+    {
+        public static void Register() { }
+    }
+}

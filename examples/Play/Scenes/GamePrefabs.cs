@@ -1,0 +1,7 @@
+namespace Play
+{
+    public static class GamePrefabs
+    {
+        public static void Register() { }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Play
+{
+    public static class LoadScene
+    {
+        public static void Build() { }
+    }
+}

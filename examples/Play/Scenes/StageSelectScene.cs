@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Play
+{
+    public static class StageSelectScene
+    {
+        public static void Build() { }
+    }
+}
