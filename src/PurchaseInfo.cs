@@ -80,7 +80,7 @@ public static class PurchaseInfo
 		string description = itemInfoArray[3];
 
 		PurchaseItem purchaseItem = itemType.KeyToType<PurchaseItem>();
-		ItemInfo info = new ItemInfo(purchaseItem, description, priceText, title);
+		ItemInfo info = new ItemInfo(purchaseItem, priceText, title, description);
 		_itemInfoDict[purchaseItem] = info;
 	}
 

@@ -47,7 +47,7 @@ namespace Play
                 case "wait": Wait(float.Parse(arg ?? "1", CultureInfo.InvariantCulture)); return true;
                 case "click": return Click(arg);
                 case "tap": Tap(); return true;
-                case "drag": Drag(float.Parse(arg ?? "100", CultureInfo.InvariantCulture)); return true;
+                case "drag": Drag(float.Parse(arg ?? "100", CultureInfo.InvariantCulture), words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 0); return true;
                 case "swipe": Swipe(arg == "left" ? -1 : 1); return true;
                 case "send" when words.Length >= 3: Send(words[1], words[2], string.Join(" ", words.Skip(3))); return true;
                 case "background": EngineHost.Broadcast("OnApplicationPause", true); EngineHost.Frame(); return true;
@@ -86,8 +86,8 @@ namespace Play
         /// <summary>Press and release on the screen: a cover if one is up, else the fall-through catcher.</summary>
         public static void Tap() => Touch(Covers.FirstOrDefault(c => c && c.activeInHierarchy));
 
-        /// <summary>Presses on the screen, moves dx pixels across over a few frames, releases.</summary>
-        public static void Drag(float dx)
+        /// <summary>Presses on the screen, moves dx pixels across (and dy up) over a few frames, releases.</summary>
+        public static void Drag(float dx, float dy = 0)
         {
             const int steps = 10;
             Vector3 start = new Vector3(Screen.width / 2f, Screen.height / 3f);
@@ -97,8 +97,8 @@ namespace Play
             EngineHost.Frame();
             for (int i = 1; i <= steps; i++)
             {
-                Input.mousePosition = start + new Vector3(dx * i / steps, 0);
-                UICamera.Notify(null, "OnDrag", new Vector2(dx / steps, 0));
+                Input.mousePosition = start + new Vector3(dx * i / steps, dy * i / steps);
+                UICamera.Notify(null, "OnDrag", new Vector2(dx / steps, dy / steps));
                 EngineHost.Frame();
             }
             Input.Pressed = false;

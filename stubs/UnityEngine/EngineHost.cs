@@ -21,18 +21,22 @@ namespace UnityEngine
         /// <summary>Exceptions that scripts threw, as Unity logs and survives them.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         internal static bool BuildingAsset;
+        /// <summary>What Application.isPlaying answers: false while a test stands in for the editor (edit mode).</summary>
+        public static bool Playing = true;
         internal static IEnumerable<GameObject> Objects => objects.Where(g => !g.destroyed);
 
         /// <summary>Empties the world: objects, scenes, resources, time, input and screen.</summary>
         public static void Reset()
         {
+            // The old world ends as when the player quits: live behaviours get OnDisable and OnDestroy.
+            foreach (var go in objects.Where(g => !g.destroyed && g.transform.parent == null).ToList()) DestroyNow(go);
             foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects = new List<GameObject>();
             pendingDestroys.Clear(); scenes.Clear(); resourceLoaders.Clear(); resources.Clear();
             pendingLoad = null; holdAwake = 0; Errors.Clear();
             Time.Reset(); Input.Reset(); Screen.width = 640; Screen.height = 1136;
             Application.loadedLevel = -1; Application.loadedLevelName = "";
-            SystemInfo.deviceModel = "Android Phone";
+            SystemInfo.deviceModel = "Android Phone"; Playing = true;
             Physics.Reset();
         }
 
@@ -68,9 +72,10 @@ namespace UnityEngine
         internal static int SceneIndex(string name) => scenes.FindIndex(s => s.name == name);
 
         /// <summary>Loads a scene at once (the host's first scene).</summary>
-        public static void LoadScene(string name) { RequestLoad(SceneIndex(name), false); DoPendingLoad(); }
+        public static void LoadScene(string name) { RequestLoad(SceneIndex(name), false); DoPendingLoad(firstScene: true); }
 
-        static void DoPendingLoad()
+        // The first scene of the player gets no OnLevelWasLoaded, as in Unity.
+        static void DoPendingLoad(bool firstScene = false)
         {
             if (pendingLoad == null) return;
             var (index, additive) = pendingLoad.Value;
@@ -86,8 +91,9 @@ namespace UnityEngine
             Output("[scene] " + scenes[index].name + (additive ? " (additive)" : ""));
             var added = objects.Skip(first).ToList();
             foreach (var go in added) if (go.activeInHierarchy) Wake(go);
-            foreach (var go in Objects.ToList())
-                foreach (var mb in go.components.OfType<MonoBehaviour>().ToList()) Messages.Call(mb, "OnLevelWasLoaded", index);
+            if (!firstScene)
+                foreach (var go in Objects.ToList())
+                    foreach (var mb in go.components.OfType<MonoBehaviour>().ToList()) Messages.Call(mb, "OnLevelWasLoaded", index);
         }
 
         internal static void Wake(GameObject go)
@@ -200,6 +206,9 @@ namespace UnityEngine
             int frames = Mathf.CeilToInt(seconds * 60 - 0.001f);
             for (int i = 0; i < frames; i++) Frame();
         }
+
+        /// <summary>Calls OnValidate, as the editor does when a script loads or a value changes in the Inspector.</summary>
+        public static void Validate(MonoBehaviour mb) => Messages.Call(mb, "OnValidate", null);
 
         /// <summary>Sends a message to every live object, as Unity does for OnApplicationPause.</summary>
         public static void Broadcast(string message, object arg)

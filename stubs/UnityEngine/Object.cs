@@ -190,7 +190,7 @@ namespace UnityEngine
     public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
     public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
     public class ExecuteInEditMode : Attribute { }
-    public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+    public class ContextMenu : Attribute { public readonly string menuItem; public ContextMenu(string itemName) { menuItem = itemName; } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {

@@ -113,6 +113,8 @@ namespace UnityEngine
             {
                 if (c.isTrigger) continue;
                 var (min, max) = c.WorldBox;
+                // As Unity documents, a ray does not hit a collider that its origin is inside.
+                if (min.x < origin.x && origin.x < max.x && min.y < origin.y && origin.y < max.y && min.z < origin.z && origin.z < max.z) continue;
                 float t0 = 0, t1 = best;
                 bool miss = false;
                 for (int i = 0; i < 3 && !miss; i++)

@@ -57,7 +57,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static bool isPlaying => true;
+        public static bool isPlaying => EngineHost.Playing;
         public static int targetFrameRate { get; set; } = 60;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
         public static RuntimePlatform platform => RuntimePlatform.Android;
