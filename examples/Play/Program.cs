@@ -25,14 +25,28 @@ namespace Play
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }
             }
-            Host.Start(width, height, device, prefs);
+            Host.Start(width, height, device, prefs, Print);
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                Console.WriteLine("> " + line);
-                if (!Host.Command(line)) Console.WriteLine("unknown command: " + line);
+                Print("> " + line);
+                if (!Host.Command(line)) Print("unknown command: " + line);
             }
+            Print(null);
             return 0;
+        }
+
+        static string _last;
+        static int _repeats;
+
+        // Prints a line, folding a line repeated at once (a looping sound) into one count.
+        static void Print(string line)
+        {
+            if (line == _last) { _repeats++; return; }
+            if (_repeats > 0) Console.WriteLine($"  (repeated {_repeats} more times)");
+            _last = line;
+            _repeats = 0;
+            if (line != null) Console.WriteLine(line);
         }
     }
 }

@@ -45,7 +45,11 @@ namespace UnityEngine
             playedAt = Time.unscaledTime;
             if (clip != null && !mute && volume > 0) EngineHost.Output("[sound] " + clip.name);
         }
-        public void Stop() => playedAt = float.NegativeInfinity;
+        public void Stop()
+        {
+            if (isPlaying && !mute && volume > 0) EngineHost.Output("[sound] stopped " + clip.name);
+            playedAt = float.NegativeInfinity;
+        }
     }
 
     public class AudioListener : Behaviour { }
