@@ -36,7 +36,7 @@ namespace Play
             EngineHost.Frame();
         }
 
-        /// <summary>Runs one command line; false for a line it does not know.</summary>
+        /// <summary>Runs one command line; false for a line it does not know, or a click on no active object.</summary>
         public static bool Command(string line)
         {
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);

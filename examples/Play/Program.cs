@@ -30,7 +30,7 @@ namespace Play
             while ((line = Console.ReadLine()) != null)
             {
                 Print("> " + line);
-                if (!Host.Command(line)) Print("unknown command: " + line);
+                if (!Host.Command(line)) Print("not done: " + line);
             }
             Print(null);
             return 0;
