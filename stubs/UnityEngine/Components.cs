@@ -90,7 +90,6 @@ namespace UnityEngine
     {
         public string text { get; set; } = "";
         public int fontSize { get; set; }
-        public float characterSize { get; set; } = 1;
     }
 
     public static class GUI

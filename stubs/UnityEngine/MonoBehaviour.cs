@@ -39,16 +39,11 @@ namespace UnityEngine
             return co;
         }
         public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Messages.Find(GetType(), methodName).Invoke(this, null));
-        public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
-        public void StopCoroutine(IEnumerator routine) => coroutines.RemoveAll(c => c.routine == routine && (c.done = true));
         public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
 
         public void Invoke(string methodName, float time) => invokes.Add((methodName, Time.time + time));
         public void CancelInvoke() => invokes.Clear();
         public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.name == methodName);
-        public bool IsInvoking(string methodName) => invokes.Exists(i => i.name == methodName);
-
-        public static void print(object message) => Debug.Log(message);
 
         // Runs one step of the coroutine and records what it waits for next.
         internal static void Step(Coroutine co)

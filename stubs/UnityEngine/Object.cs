@@ -176,7 +176,6 @@ namespace UnityEngine
             }
         }
         internal void SetEnabledQuietly(bool value) => _enabled = value;
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class ScriptableObject : Object
@@ -185,7 +184,6 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     public class PropertyAttribute : Attribute { }
     public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
     public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }

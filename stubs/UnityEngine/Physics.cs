@@ -7,8 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public class Collider : Component
     {
         bool _enabled = true;
@@ -57,13 +55,9 @@ namespace UnityEngine
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public float mass { get; set; } = 1;
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            float dt = mode == ForceMode.Force || mode == ForceMode.Acceleration ? Time.FrameSeconds : 1;
-            float m = mode == ForceMode.Force || mode == ForceMode.Impulse ? mass : 1;
-            velocity += force * (dt / m);
-        }
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => angularVelocity += torque * Time.FrameSeconds / mass;
+        // A force applied for one physics step (ForceMode.Force, the only mode the game uses).
+        public void AddForce(Vector3 force) => velocity += force * (Time.FrameSeconds / mass);
+        public void AddTorque(Vector3 torque) => angularVelocity += torque * (Time.FrameSeconds / mass);
         public void MovePosition(Vector3 position) => transform.position = position;
     }
 
@@ -72,7 +66,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public struct RaycastHit

@@ -16,12 +16,9 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static int frameCount { get; private set; }
-        internal static void Reset() { timeScale = 1; deltaTime = unscaledDeltaTime = time = unscaledTime = 0; frameCount = 0; }
+        internal static void Reset() { timeScale = 1; deltaTime = unscaledDeltaTime = time = unscaledTime = 0; }
         internal static void Advance()
         {
-            frameCount++;
             unscaledDeltaTime = FrameSeconds;
             deltaTime = FrameSeconds * timeScale;
             unscaledTime += unscaledDeltaTime;
@@ -29,7 +26,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { None }
 
     public static class Input
     {
@@ -41,7 +38,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && pressed;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        public static bool GetKeyDown(KeyCode key) => false;
         internal static void Reset() { down = pressed = up = last = false; mousePosition = Vector3.zero; }
         internal static void BeginFrame() { down = pressed && !last; up = !pressed && last; last = pressed; }
     }
@@ -53,21 +49,18 @@ namespace UnityEngine
     }
 
     public enum SystemLanguage { English, Japanese }
-    public enum RuntimePlatform { Android, IPhonePlayer, OSXEditor, WindowsEditor }
 
     public static class Application
     {
         public static bool isPlaying => EngineHost.Playing;
         public static int targetFrameRate { get; set; } = 60;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static int loadedLevel { get; internal set; } = -1;
         public static string loadedLevelName { get; internal set; } = "";
         public static void LoadLevel(string name) => EngineHost.RequestLoad(EngineHost.SceneIndex(name), false);
         public static void LoadLevel(int index) => EngineHost.RequestLoad(index, false);
         public static void LoadLevelAdditive(string name) => EngineHost.RequestLoad(EngineHost.SceneIndex(name), true);
         public static void LoadLevelAdditive(int index) => EngineHost.RequestLoad(index, true);
-        public static void OpenURL(string url) => EngineHost.Output("[url] " + url);
     }
 
     public static class SystemInfo
@@ -78,7 +71,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => EngineHost.Output("[log] " + message);
-        public static void LogWarning(object message) => EngineHost.Output("[warning] " + message);
         public static void LogError(object message) => EngineHost.Output("[error] " + message);
         public static void LogException(Exception e)
         {
@@ -86,7 +78,6 @@ namespace UnityEngine
             EngineHost.Output("[exception] " + e);
         }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default) { }
     }
 
     public static class Resources
@@ -135,9 +126,6 @@ namespace UnityEngine
         }
         static string Get(string key) => Values.TryGetValue(key, out var v) ? v : null;
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() => File.WriteAllLines(FilePath, Values.Select(p => Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value)));
         public static void SetInt(string key, int value) => Set(key, "i" + value);
         public static void SetFloat(string key, float value) => Set(key, "f" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
@@ -154,7 +142,6 @@ namespace UnityEngine
             ContractResolver = new UnityContractResolver(),
             ObjectCreationHandling = Newtonsoft.Json.ObjectCreationHandling.Replace,
         };
-        public static T FromJson<T>(string json) => Newtonsoft.Json.JsonConvert.DeserializeObject<T>(json, settings);
         public static void FromJsonOverwrite(string json, object target)
         {
             if (!string.IsNullOrEmpty(json)) Newtonsoft.Json.JsonConvert.PopulateObject(json, target, settings);
