@@ -16,6 +16,7 @@ public class ToTitleButtonAssistant : UIButtonAssistant {
 		base.Awake();
 		EventDelegate.Add(GetComponent<UIButton>().onClick, delegate
 		{
+			Time.timeScale = 1;
 			if(_location == Location.Game)
 			{
 				SingletonMonoBehaviour<AdManager>.Instance.UpdatePauseAd(false);

@@ -144,6 +144,11 @@ public class GameTests : GameTest
         Run("click ToTitleButton", "wait 0.5");
         Assert.Equal("Title", Application.loadedLevelName);
         Assert.Contains(Output.Skip(mark), l => l.Contains("UpdatePauseAd : False"));
+        Assert.Equal(1f, Time.timeScale);
+        Run("wait 1.5");
+        Assert.Contains(Output.Skip(mark), l => l.Contains("[sound] BGM_Title"));
+        Run("click GameStartButton", "wait 1", "swipe left", "wait 1");
+        Assert.True(Obj("Stage2Button").GetComponent<UIButton>().isEnabled);
     }
 
     [Fact]
