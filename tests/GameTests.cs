@@ -365,9 +365,10 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job8_Stage6_OneLaserGoesOffAndOneComesOnNearTheGuillotineDropsAndTheSnakeCrawlsIntoTheKart()
+    public void Job8_Stage6_FloorsChangeTheirLookOneLaserGoesOffAndOneComesOnNearTheGuillotineDropsAndTheSnakeCrawlsIntoTheKart()
     {
         int mark = Begin(6);
+        Assert.Equal("main_block_14", MeshOf(Placed<Floor>(f => true).transform.Find("Tile")));
         var first = Placed<Laser>(l => true).transform.Find("Beam").gameObject;
         Assert.True(first.activeSelf);
         Until(() => Kart.z > 6, 1);
@@ -381,6 +382,7 @@ public class GameTests : GameTest
         var heights = new HashSet<float>();
         Until(() => Kart.z > 30, 2, () => heights.Add((float)Math.Round(Placed<Guillotine>(g => true).transform.Find("Blade").localPosition.y, 2)));
         Assert.Subset(heights, new HashSet<float> { 1.25f, 0.5f, -0.25f });
+        Assert.Equal("main_block_15", MeshOf(Placed<Floor>(f => f.transform.position.z > 30).transform.Find("Tile")));
         var snake = Placed<Snake>(s => true).transform;
         Assert.All(snake.Cast<Transform>(), part => Assert.Equal(TagName.OBSTACLE, part.tag));
         Assert.Equal(0f, snake.GetChild(0).localPosition.x);

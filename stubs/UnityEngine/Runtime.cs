@@ -85,9 +85,11 @@ namespace UnityEngine
         public static Object Load(string path) => EngineHost.LoadResource(path);
         public static T Load<T>(string path) where T : Object => Load(path) as T;
         public static Object[] LoadAll(string path) => LoadAll<Object>(path);
+        // In the asset folder's order: names compared with their numbers by value (block_2 before block_10).
         public static T[] LoadAll<T>(string path) where T : Object =>
             EngineHost.ResourcePaths.Where(p => p.StartsWith(path.TrimEnd('/') + "/") && p.IndexOf('/', path.TrimEnd('/').Length + 1) < 0)
-                .OrderBy(p => p, StringComparer.Ordinal).Select(p => Load(p) as T).Where(o => o != null).ToArray();
+                .OrderBy(p => System.Text.RegularExpressions.Regex.Replace(p, @"\d+", m => m.Value.PadLeft(8, '0')), StringComparer.Ordinal)
+                .Select(p => Load(p) as T).Where(o => o != null).ToArray();
         public static void UnloadUnusedAssets() { }
     }
 

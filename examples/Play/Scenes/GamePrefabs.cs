@@ -58,7 +58,7 @@ namespace Play
         {
             static string[] N(string format, params int[] nos) => nos.Select(n => string.Format(format, n)).ToArray();
             var r = Enumerable.Range(1, 18).ToArray();
-            Meshes("Floor", N("main_block_{0}", Enumerable.Range(0, 10).ToArray()));
+            Meshes("Floor", N("main_block_{0}", Enumerable.Range(0, 17).ToArray()));
             Meshes("SingleFallFloor", N("fall_block_{0}", 1, 2, 3, 4));
             Meshes("MultipleFallFloor", N("fall_blocks_{0}", 1, 2, 3, 4));
             Meshes("SpeedArrow", N("main_arrow_{0}", 1, 2, 3));
