@@ -299,6 +299,19 @@ public class GameTests : GameTest
     }
 
     [Fact]
+    public void Job11_Stage3_AKartPastTheSpikesAtXMinus1CrossesTheLastFloorsItsOwnTilesToTheGoal()
+    {
+        Begin(3);
+        Until(() => Kart.z > 46.5f, 8);
+        Run("drag -300");
+        Assert.Equal(-1f, Kart.x, 1);
+        Until(() => State != GameState.Playing, 3);
+        Assert.Equal(GameState.GameClear, State);
+        var last = Placed<Floor>(f => f.transform.position.z == 58);
+        Assert.Contains(last.transform.Cast<Transform>(), tile => tile.position.x == -1 && tile.CompareTag(TagName.FLOOR_CHILD));
+    }
+
+    [Fact]
     public void Job8_Stage4_SpaceKartPassesASwingingBallADroneAMissileWithItsShadowAndIsCrushedByAFallingBlock()
     {
         int mark = Begin(4);
