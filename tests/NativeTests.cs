@@ -1,7 +1,7 @@
-// Job 16: the native side's callbacks, sent by message to the manager's object by name as
-// UnitySendMessage does (Host.Send), and a purchase request reaching the plug-in. Nothing in the
-// stand-in answers a purchase: only these tests play the native side's answer.
-using System;
+// Job 16: the native side's callbacks, sent as UnitySendMessage does to the common object that the
+// game builds (`send CommonManager …`), and a purchase request made on the game's PurchaseManager
+// reaching the plug-in. Nothing in the stand-in answers a purchase: only these tests play the
+// native side's answer.
 using Play;
 using UnityEngine;
 using Xunit;
@@ -11,33 +11,28 @@ public class NativeTests : GameTest
     // The store's second item (its id is the enum name, as the native side sends it).
     static readonly PurchaseInfo.PurchaseItem Item = (PurchaseInfo.PurchaseItem)1;
 
-    static PurchaseManager NewShop()
-    {
-        var shop = new GameObject("PurchaseManager").AddComponent<PurchaseManager>();
-        EngineHost.Frame();
-        return shop;
-    }
+    static PurchaseManager Shop => SingletonMonoBehaviour<PurchaseManager>.Instance;
 
     [Fact]
     public void PurchaseReachesThePluginAndOnlyTheNativeAnswerPaysOrFails()
     {
-        var shop = NewShop();
-        Host.Send("PurchaseManager", "SetItemInfo", Item + "#¥240#No ads#A day without ads");
+        Start();
+        Run("send CommonManager SetItemInfo " + Item + "#¥240#No ads#A day without ads");
         PurchaseInfo.ItemInfo? bought = null;
         int failed = 0;
 
-        shop.Purchase(Item, i => bought = i, () => failed++);
+        Shop.Purchase(Item, i => bought = i, () => failed++);
         EngineHost.Run(1);
         Assert.True(Printed("[log] " + Item));
         Assert.Null(bought);
         Assert.Equal(0, failed);
 
-        Host.Send("PurchaseManager", "FailedToPurchase", Item.ToString());
+        Run("send CommonManager FailedToPurchase " + Item);
         Assert.Equal(1, failed);
         Assert.Null(bought);
 
-        shop.Purchase(Item, i => bought = i, () => failed++);
-        Host.Send("PurchaseManager", "SuccessToPurchase", Item.ToString());
+        Shop.Purchase(Item, i => bought = i, () => failed++);
+        Run("send CommonManager SuccessToPurchase " + Item);
         Assert.Equal(1, failed);
         Assert.Equal("¥240", bought.Value.PriceText);
         Assert.Equal("No ads", bought.Value.Title);
@@ -48,35 +43,33 @@ public class NativeTests : GameTest
     [Fact]
     public void ShortItemInfoIsRefusedSoTheItemAnswersBlankAndAnAnswerWithoutARequestIsIgnored()
     {
-        var shop = NewShop();
-        Host.Send("PurchaseManager", "SuccessToPurchase", Item.ToString());
-        Host.Send("PurchaseManager", "SetItemInfo", Item + "#¥240#No ads");
+        Start();
+        Run("send CommonManager SuccessToPurchase " + Item, "send CommonManager SetItemInfo " + Item + "#¥240#No ads");
         Assert.True(Printed("[log] Itemの情報が足りません"));
 
         PurchaseInfo.ItemInfo? bought = null;
-        shop.Purchase(Item, i => bought = i);
-        Host.Send("PurchaseManager", "FailedToPurchase", Item.ToString());
-        Host.Send("PurchaseManager", "SuccessToPurchase", Item.ToString());
+        Shop.Purchase(Item, i => bought = i);
+        Run("send CommonManager FailedToPurchase " + Item, "send CommonManager SuccessToPurchase " + Item);
         Assert.Equal("", bought.Value.PriceText);
         Assert.Equal("", bought.Value.Title);
+
+        // A message whose method takes no such argument is reported, and the game goes on.
+        Run("send CommonManager Purchase " + Item, "look");
+        Assert.True(Printed("[error] Purchase"));
+        Assert.True(Printed("scene: Title"));
     }
 
     [Fact]
     public void AdInitialisationSetsTheReviewFlagAndUpdatesTheSceneAd()
     {
-        foreach (var name in new[] { "Title", "StageSelect", "Load", "Game" }) EngineHost.RegisterScene(name, () => { });
-        EngineHost.LoadScene("Game");
-        var managers = new GameObject("CommonManager");
-        managers.AddComponent<CommonNativeManager>();
-        managers.AddComponent<RankingManager>();
-        var ads = new GameObject("AdManager").AddComponent<AdManager>();
-        EngineHost.Frame();
+        Start();
+        var ads = SingletonMonoBehaviour<AdManager>.Instance;
         Assert.False(ads.IsRevewing);
-        Assert.Equal(1, Count("CommonPlugin.updateAd(3)"));
+        Assert.Equal(1, Count("CommonPlugin.updateAd(0)"));
 
-        Host.Send("AdManager", "OnInitNative", "true");
+        Run("send CommonManager OnInitNative true");
         Assert.True(ads.IsRevewing);
         Assert.True(Printed("[log] OnInitNative : True"));
-        Assert.Equal(2, Count("CommonPlugin.updateAd(3)"));
+        Assert.Equal(2, Count("CommonPlugin.updateAd(0)"));
     }
 }

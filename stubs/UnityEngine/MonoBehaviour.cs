@@ -111,6 +111,7 @@ namespace UnityEngine
                 if (r is IEnumerator e && target) target.StartCoroutine(e);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            catch (ArgumentException) { Debug.LogError($"{name} of {target.GetType().Name} cannot take the argument {arg}"); }
             return true;
         }
     }
