@@ -189,17 +189,17 @@ public class Floor : MapObject {
         } else if (GameCalculator.GetStageNo() == 3) {
             if (Application.isPlaying) {
                 if (SingletonMonoBehaviour<MapManager>.Instance.AreaNo == 2) {
+                    meshNo = 0;
                     if (Mathf.Abs(target.transform.position.x) == 2) {
                         meshNo = 1;
                     }
-                    meshNo = 0;
                 }
             } else {
                 if (GameCalculator.GetAreaNo() == 2) {
+                    meshNo = 0;
                     if (Mathf.Abs(target.transform.position.x) == 2) {
                         meshNo = 1;
                     }
-                    meshNo = 0;
                 }
             }
         }

@@ -57,7 +57,7 @@ public class Goal : MapObject {
     /// <summary>
     /// 乗れるかどうか.
     /// </summary>
-    public virtual bool CanRideFloor() {
+    public override bool CanRideFloor() {
         return false;
     }
 }

@@ -9,7 +9,7 @@ public class ObstacleFloor : Floor {
         return MapObjectType.ObstacleFloor;
     }
 
-    public virtual bool CanRideFloor() {
+    public override bool CanRideFloor() {
         return false;
     }
 

@@ -24,9 +24,9 @@ public static class ProbabilityCalclator
         // digit, so the draw is Range(0, 1000) < 125, a 12.5% chance; a whole percent draws
         // Range(0, 100) < percent.
         var digit = 0;
-        if (percent.ToString().IndexOf(".") > 0)
+        if (percent.ToString(System.Globalization.CultureInfo.InvariantCulture).IndexOf(".") > 0)
         {
-            digit = percent.ToString().Split('.')[1].Length;
+            digit = percent.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.')[1].Length;
         }
         var digitRate = (int)Mathf.Pow(10f, digit);
         var totalRate = 100 * digitRate;

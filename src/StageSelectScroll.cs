@@ -37,13 +37,13 @@ public class StageSelectScroll : NGUIScrollView
         var clipOffset = ScrollViewPanel.clipOffset;
         clipOffset.y += displace;
         ScrollViewPanel.clipOffset = clipOffset;
-		// The clip offset and the view height both shift by displace, and each background shifts
-		// by displace × rate, which keeps them aligned.
+		// The clip offset, the view height and each background all shift by displace, which keeps
+		// them aligned.
 		ScrollViewPanel.SetRect(0f, 0f, ScrollViewPanel.GetViewSize().x, ScrollViewPanel.GetViewSize().y + displace);
 		foreach (var sprite in BackSpriteList)
 		{
 			var position = sprite.gameObject.transform.localPosition;
-			position.y += displace * rate;
+			position.y += displace;
 			sprite.gameObject.transform.localPosition = position;
 		}
 		_underBorder = 0f;

@@ -9,13 +9,13 @@ using System.Security.Cryptography;
 
 public static class StringUtils{
     private const string ALPHABET_CHARS = "abcdefghijklmnopqrstuvwxyz";
+    private static readonly System.Random rand = new System.Random ();
 
     public static string GenerateRandomString(int length) {
         StringBuilder sb = new StringBuilder (length);
-        System.Random rand = new System.Random ();
         
-        // Each of the length characters is drawn uniformly from the 26 letters by a System.Random
-        // created for this call; a length of 0 gives an empty string.
+        // Each of the length characters is drawn uniformly from the 26 letters by one System.Random
+        // shared by all calls; a length of 0 gives an empty string.
         for (int i = 0; i < length; i++) {
             int pos = rand.Next(ALPHABET_CHARS.Length);
             char last = StringUtils.ALPHABET_CHARS[pos];

@@ -57,7 +57,7 @@ public class Window : MonoBehaviour
 		else if(AnimationType == WindowAnimationType.Scale)
 		{
 			TweenScale.Begin (this.gameObject, _windowAnimationTime, Vector3.zero);
-			this.GetComponent<TweenScale>().delay = _windowOpenDelayTime;
+			this.GetComponent<TweenScale>().delay = _windowCloseDelayTime;
 		}
 		_isOpen = false;
 	}

@@ -82,17 +82,21 @@ public class EditorToolTests : GameTest
         var meshes = Resources.LoadAll<Mesh>("Prefab/Mesh/Floor");
 
         var floor = new GameObject("Floor").AddComponent<Floor>();
-        var parts = new[] { -2f, 0f, 2f }.Select(x => Block("Part" + x, floor.transform, x, 0, 0, "FloorChild")).ToList();
+        var parts = new[] { -2f, -1f, 0f, 1f, 2f }.Select(x => Block("Part" + x, floor.transform, x, 0, 0, "FloorChild")).ToList();
         foreach (var p in parts) p.AddComponent<MeshFilter>().sharedMesh = meshes[0];
         Block("Rock", null, -2, 1).AddComponent<MapObject>();
         Block("Sign", null, 0, 1, 0, "NoRiding").AddComponent<MapObject>();
         Block("Cloud", null, 2, 1);
+        Block("Trap", null, -1, 1).AddComponent<ObstacleFloor>();
+        var goal = Block("Goal", null, 1, 1);
+        Build.Obj("Logo", goal.transform).AddComponent<God>();
+        goal.AddComponent<Goal>();
         var lone = Block("Lone", null, 0, 0, 5).AddComponent<Floor>();
 
         floor.CheckRidingObject();
         lone.CheckRidingObject();
-        Assert.Equal(new[] { true, false, false }, (System.Collections.Generic.List<bool>)Build.Get(floor, "_isRidingObjectList"));
+        Assert.Equal(new[] { true, false, false, false, false }, (System.Collections.Generic.List<bool>)Build.Get(floor, "_isRidingObjectList"));
         Assert.Equal(new[] { false }, (System.Collections.Generic.List<bool>)Build.Get(lone, "_isRidingObjectList"));
-        Assert.Equal(new[] { meshes[1], meshes[0], meshes[1] }, parts.Select(p => p.GetComponent<MeshFilter>().sharedMesh));
+        Assert.Equal(new[] { meshes[1], meshes[0], meshes[0], meshes[0], meshes[1] }, parts.Select(p => p.GetComponent<MeshFilter>().sharedMesh));
     }
 }

@@ -132,6 +132,7 @@ public class SceneFlowTests : HostTest
         Assert.Equal(cameraSize, Obj("UICamera").GetComponent<Camera>().orthographicSize, 2);
         ToStageSelect();
         Assert.Equal(topPanelY, At("TopPanel").y, 1);
+        Assert.Equal(Obj("ScrollView").GetComponent<UIPanel>().clipOffset.y, At("ScrollBack1").y, 1);
         FinishRun(1, 0.5f, false);
         Assert.Equal(buttonScale, Obj("RetryButton").transform.localScale.x, 2);
         Run("click RetryButton", "wait 1");
