@@ -1,4 +1,4 @@
-// Job 17: helper components on objects that the host ticks, and the utilities they rest on.
+// Helper components on objects that the host ticks, and the utilities they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using Play;

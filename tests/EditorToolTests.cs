@@ -1,4 +1,4 @@
-// Job 18: the editor tools, with the stand-in in edit mode (Application.isPlaying false) where the
+// The editor tools, with the stand-in in edit mode (Application.isPlaying false) where the
 // editor runs them: OnValidate on an Inspector change, a [ContextMenu] item, and stage authoring.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs 8-11 (and 12 from a real run) through the host: a stage chosen on StageSelect as a player
+// Runs through the host: a stage chosen on StageSelect as a player
 // does, the help, the opening, the run steered by drags, pause, game over, clear; and each map
 // object type doing what its class says as the kart comes near or touches it (stages 2-6).
 using System;
@@ -53,7 +53,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job8_HelpWaitsForATapThenTheOpeningTheRunFollowsDragsAndTheAreasChangeOnTheWay()
+    public void HelpWaitsForATapThenTheOpeningTheRunFollowsDragsAndTheAreasChangeOnTheWay()
     {
         PlayerPrefs.SetFloat("HIGH_SCORE_KEY_1", 0.25f);
         Enter(1);
@@ -108,7 +108,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job9_PauseOnlyWhilePlayingStopsTimeShowsThePanelAndItsAdAndLeadsOnOrAway()
+    public void PauseOnlyWhilePlayingStopsTimeShowsThePanelAndItsAdAndLeadsOnOrAway()
     {
         Enter(1);
         Run("background");
@@ -152,7 +152,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job10_AnObstacleOrAFallEndsTheRunWithTheResultLabelThenResultHasTheScore()
+    public void AnObstacleOrAFallEndsTheRunWithTheResultLabelThenResultHasTheScore()
     {
         int mark = Begin(1);
         Until(() => State == GameState.GameOver, 3);
@@ -190,7 +190,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job11_TheGoalClearsTheRunWithTheEndingCameraBodyAndLogoThenResultHasTheClear()
+    public void TheGoalClearsTheRunWithTheEndingCameraBodyAndLogoThenResultHasTheClear()
     {
         Begin(1);
         Assert.False(Active("BestLine"));
@@ -226,7 +226,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job12_ARealRunSavesItsNewBestAndStageSelectShowsIt()
+    public void ARealRunSavesItsNewBestAndStageSelectShowsIt()
     {
         Begin(1);
         Run("drag -200");
@@ -242,7 +242,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job8_Stage2_TheColumnFallsUnderTheKartJumpFloorsLeapTheGapStonesFallTheBridgeHoldsObstacle2Kills()
+    public void Stage2_TheColumnFallsUnderTheKartJumpFloorsLeapTheGapStonesFallTheBridgeHoldsObstacle2Kills()
     {
         int mark = Begin(2);
         var column = Placed<MultipleFallFloor>(f => true);
@@ -274,7 +274,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job8_Stage3_SpeedFloorsPushTheCannonShootsFloorsSlideInNearOrBySwitchAndSpikesComeUp()
+    public void Stage3_SpeedFloorsPushTheCannonShootsFloorsSlideInNearOrBySwitchAndSpikesComeUp()
     {
         int mark = Begin(3);
         Until(() => Kart.z > 11.5f, 2);
@@ -299,7 +299,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job11_Stage3_AKartPastTheSpikesAtXMinus1CrossesTheLastFloorsItsOwnTilesToTheGoal()
+    public void Stage3_AKartPastTheSpikesAtXMinus1CrossesTheLastFloorsItsOwnTilesToTheGoal()
     {
         Begin(3);
         Until(() => Kart.z > 46.5f, 8);
@@ -312,7 +312,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job8_Stage4_SpaceKartPassesASwingingBallADroneAMissileWithItsShadowAndIsCrushedByAFallingBlock()
+    public void Stage4_SpaceKartPassesASwingingBallADroneAMissileWithItsShadowAndIsCrushedByAFallingBlock()
     {
         int mark = Begin(4);
         var foot = Find<Player>().transform.Find("RunBody").Find("left_foot");
@@ -341,7 +341,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job8_Stage5_TheTrapPunchesTheHammersSwingAndTurnTheCrossSpinsAndTheLastAreaLooksLikeTheFirst()
+    public void Stage5_TheTrapPunchesTheHammersSwingAndTurnTheCrossSpinsAndTheLastAreaLooksLikeTheFirst()
     {
         int mark = Begin(5);
         Assert.Equal("main_back_13", SpriteOf("StaticBack"));
@@ -378,7 +378,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void Job8_Stage6_FloorsChangeTheirLookOneLaserGoesOffAndOneComesOnNearTheGuillotineDropsAndTheSnakeCrawlsIntoTheKart()
+    public void Stage6_FloorsChangeTheirLookOneLaserGoesOffAndOneComesOnNearTheGuillotineDropsAndTheSnakeCrawlsIntoTheKart()
     {
         int mark = Begin(6);
         Assert.Equal("main_block_14", MeshOf(Placed<Floor>(f => true).transform.Find("Tile")));

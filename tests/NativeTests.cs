@@ -1,4 +1,4 @@
-// Job 16: the native side's callbacks, sent as UnitySendMessage does to the common object that the
+// The native side's callbacks, sent as UnitySendMessage does to the common object that the
 // game builds (`send CommonManager …`), and a purchase request made on the game's PurchaseManager
 // reaching the plug-in. Nothing in the stand-in answers a purchase: only these tests play the
 // native side's answer.

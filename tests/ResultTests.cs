@@ -1,4 +1,4 @@
-// Job 12 (and job 5 on Result) through the host, with CacheManager set as a finished run leaves
+// Result (and its share button) through the host, with CacheManager set as a finished run leaves
 // it; and the branches of Retry, Next level and the endings.
 using Play;
 using UnityEngine;
@@ -7,7 +7,7 @@ using Xunit;
 public class ResultTests : HostTest
 {
     [Fact]
-    public void Job12_MissShowsThePercentSavesANewBestAndRetriesTheSameStage()
+    public void MissShowsThePercentSavesANewBestAndRetriesTheSameStage()
     {
         PlayerPrefs.SetFloat("HIGH_SCORE_KEY_2", 0.5f);
         Start();
@@ -34,7 +34,7 @@ public class ResultTests : HostTest
     }
 
     [Fact]
-    public void Job12_ClearShowsTheClearArtKeepsABetterBestAndGoesOnToTheNextStage()
+    public void ClearShowsTheClearArtKeepsABetterBestAndGoesOnToTheNextStage()
     {
         PlayerPrefs.SetFloat("HIGH_SCORE_KEY_4", 1f);
         Start();
@@ -60,7 +60,7 @@ public class ResultTests : HostTest
     [Theory]
     [InlineData(true, 4, "【宇宙神 73％】\n天才ここにあらわる！\n#")]
     [InlineData(false, 6, "【創造神 12％】\n誰がクリアできんねん！！\n#")]
-    public void Job5_TweetOnResultSendsTheClearOrMissTextWithTheStageLabelAndPercent(bool clear, int stage, string text)
+    public void TweetOnResultSendsTheClearOrMissTextWithTheStageLabelAndPercent(bool clear, int stage, string text)
     {
         Start();
         FinishRun(stage, clear ? 0.734f : 0.123f, clear);

@@ -1,4 +1,4 @@
-// Jobs 13-15 through the host: scene fades, analytics and ads per scene, screen ratios; and the
+// Scene flow through the host: scene fades, analytics and ads per scene, screen ratios; and the
 // base of the scene tests (marks in the output, objects by name, a run finished as the game leaves it).
 using System.Linq;
 using Play;
@@ -34,7 +34,7 @@ public abstract class HostTest : GameTest
 public class SceneFlowTests : HostTest
 {
     [Fact]
-    public void Job13_ScenesFadeOutLoadAndFadeInIgnoringRequestsAndButtonsMeanwhile()
+    public void ScenesFadeOutLoadAndFadeInIgnoringRequestsAndButtonsMeanwhile()
     {
         Start();
         Run("wait 0.5", "click GameStartButton");
@@ -58,7 +58,7 @@ public class SceneFlowTests : HostTest
     }
 
     [Fact]
-    public void Job14_GameReportsItsStartResultCountsAPlayAndAdsFollowEachSceneOnceTitleIsLeft()
+    public void GameReportsItsStartResultCountsAPlayAndAdsFollowEachSceneOnceTitleIsLeft()
     {
         Start();
         Assert.Equal(1, Count(Native("updateAd(")));
@@ -123,7 +123,7 @@ public class SceneFlowTests : HostTest
     [InlineData(640, 960, "Android Phone", 1.4648f, 51f, 5.07f, -212f, 1f, 0.8167f)]
     [InlineData(1080, 2340, "Android Phone", 0.338f, 51f, 7.324f, -146.5f, 0.671f, 1.1807f)]
     [InlineData(1536, 2048, "iPad", 1.746f, 17.67f, 4.507f, -100f, 1f, 0.6687f)]
-    public void Job15_AdjustersPlaceTheUiForTheScreenRatio(int width, int height, string device,
+    public void AdjustersPlaceTheUiForTheScreenRatio(int width, int height, string device,
         float back3Y, float bottomY, float cameraSize, float topPanelY, float buttonScale, float backScale)
     {
         Start(width, height, device);

@@ -1,5 +1,5 @@
-// Job 7 through the host: best percents, paging by swipes, the sliding panel, the scrolling list,
-// choosing each stage and going on through Load; and the branches it rests on.
+// Stage select through the host: best percents, paging by swipes, the sliding panel, the
+// scrolling list, choosing each stage and going on through Load; and the branches it rests on.
 using System.Linq;
 using Play;
 using UnityEngine;
@@ -27,7 +27,7 @@ public class StageSelectTests : HostTest
     }
 
     [Fact]
-    public void Job7_StageSelectShowsBestsPagesSlidesScrollsAndEachStageGoesOnThroughLoad()
+    public void StageSelectShowsBestsPagesSlidesScrollsAndEachStageGoesOnThroughLoad()
     {
         PlayerPrefs.SetFloat("HIGH_SCORE_KEY_1", 0.456f);
         PlayerPrefs.SetFloat("HIGH_SCORE_KEY_6", 1f);

@@ -1,4 +1,4 @@
-// Jobs 1-6 on Title through the host: opening, sound on/off, help, leaderboard, share, wall ad
+// Title through the host: opening, sound on/off, help, leaderboard, share, wall ad
 // and more apps; and the rules they rest on (the common object made once, the badge's 10 days).
 using System;
 using Play;
@@ -8,7 +8,7 @@ using Xunit;
 public class TitleTests : HostTest
 {
     [Fact]
-    public void Job1_TitleOpensWithTheCommonManagersTheTitleBgmAndTheAdForScene0()
+    public void TitleOpensWithTheCommonManagersTheTitleBgmAndTheAdForScene0()
     {
         Start();
         Run("wait 0.5");
@@ -27,7 +27,7 @@ public class TitleTests : HostTest
     }
 
     [Fact]
-    public void Job2_MuteStopsTheBgmAndSilencesSeUnmuteBringsTheBgmBackAndTheSettingOutlastsARestart()
+    public void MuteStopsTheBgmAndSilencesSeUnmuteBringsTheBgmBackAndTheSettingOutlastsARestart()
     {
         Start();
         Run("wait 0.5", "click MuteButton");
@@ -67,7 +67,7 @@ public class TitleTests : HostTest
     }
 
     [Fact]
-    public void Job3_HelpHidesTheAdAndATapOrTheCloseButtonHidesItAndUpdatesTheAd()
+    public void HelpHidesTheAdAndATapOrTheCloseButtonHidesItAndUpdatesTheAd()
     {
         Start();
         int mark = Mark;
@@ -87,7 +87,7 @@ public class TitleTests : HostTest
     }
 
     [Fact]
-    public void Job4_RankingShowsTheLeaderboardWithItsAd()
+    public void RankingShowsTheLeaderboardWithItsAd()
     {
         Start();
         Run("click RankingButton");
@@ -96,7 +96,7 @@ public class TitleTests : HostTest
     }
 
     [Fact]
-    public void Job5_TweetOnTitleSendsTheTitleText()
+    public void TweetOnTitleSendsTheTitleText()
     {
         Start();
         Run("click TweetButton");
@@ -104,7 +104,7 @@ public class TitleTests : HostTest
     }
 
     [Fact]
-    public void Job6_AdButtonShowsTheWallAdAndMoreAppsHidesItsBadgeAndSavesTheDate()
+    public void AdButtonShowsTheWallAdAndMoreAppsHidesItsBadgeAndSavesTheDate()
     {
         PlayerPrefs.SetString("LAST_VIEW_DATA_MOVE_APPS_KEY", DateTime.Now.AddDays(-10).AddMinutes(-1).ToBinary().ToString());
         Start();
