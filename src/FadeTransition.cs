@@ -109,7 +109,7 @@ public class FadeTransition : MonoBehaviour
     {
         if (_blackTexture == null)
         {
-            StartCoroutine(new System.Func<IEnumerator>(CreateBlackTexture).Method.Name);
+            StartCoroutine(nameof(CreateBlackTexture));
         }
 
         if (!_isFading)

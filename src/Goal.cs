@@ -32,15 +32,15 @@ public class Goal : MapObject {
         SingletonMonoBehaviour<GameManager>.Instance.GameClear();
         SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Goal");
         SingletonMonoBehaviour<CameraController>.Instance.showEndingCamera();
-        StartCoroutine(MonoBehaviorExtentsion.DelayMethod(this, 1, () => {
+        StartCoroutine(this.DelayMethod(1, () => {
             _clearLogo.SetActive(true);
             _clearLogo.GetComponent<TweenPosition>().enabled = true;
         }));
 
         // パーティクルを再生
-        StartCoroutine(MonoBehaviorExtentsion.DelayMethod(this, _clearLogo.GetComponent<TweenPosition>().delay + 0.3f, () => {
+        StartCoroutine(this.DelayMethod(_clearLogo.GetComponent<TweenPosition>().delay + 0.3f, () => {
             for (int cnt = 0; cnt < _particleList.Count; cnt++) {
-                StartCoroutine(MonoBehaviorExtentsion.DelayMethod(this, cnt * 0.2f, (no) => {
+                StartCoroutine(this.DelayMethod(cnt * 0.2f, (no) => {
                     _particleList[no].Play();
                 }, cnt));
             }

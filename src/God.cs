@@ -50,8 +50,7 @@ public class God : MonoBehaviour
 
         // 一瞬無敵にする
         this.StartCoroutine(
-        	MonoBehaviorExtentsion.DelayMethod(
-        		this,
+        	this.DelayMethod(
         		0.5f,
         		() =>
         		{

@@ -39,7 +39,7 @@ public class IronBall : MapObject
         GameObject target = _ball;
         for (int i = 0; i < _partsList.Count; i++)
         {
-            float rate = (float)(i + 1) / (float)_partsList.Count;
+            float rate = (float)(i + 1) / _partsList.Count;
             _partsList[i].transform.setPositionX(_ball.transform.position.x * (1.0f - rate) + _posX * rate);
             float aim = CommonCalculator.GetAim(_partsList[i].transform.position, target.transform.position);
             aim += 90.0f;

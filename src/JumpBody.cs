@@ -20,20 +20,17 @@ public class JumpBody : PlayerBody
     }
   }
 
-  private static readonly List<List<Vector3>> ROTATION_LIST;
-  static JumpBody()
+  private static readonly List<List<Vector3>> ROTATION_LIST = new List<List<Vector3>>
   {
-    List<List<Vector3>> rotationList = new List<List<Vector3>>();
-    rotationList.Add(new List<Vector3> { new Vector3(-50, 180, 0), new Vector3(-50, -180, 0) });
-    rotationList.Add(new List<Vector3> { new Vector3(-50, -180, 0), new Vector3(-50, 180, 0) });
+    new List<Vector3> { new Vector3(-50, 180, 0), new Vector3(-50, -180, 0) },
+    new List<Vector3> { new Vector3(-50, -180, 0), new Vector3(-50, 180, 0) },
 
-    rotationList.Add(new List<Vector3> { new Vector3(180, 0, 0), new Vector3(-180, 0, 0)});
-    rotationList.Add(new List<Vector3> { new Vector3(-180, 0, 0), new Vector3(180, 0, 0) });
+    new List<Vector3> { new Vector3(180, 0, 0), new Vector3(-180, 0, 0)},
+    new List<Vector3> { new Vector3(-180, 0, 0), new Vector3(180, 0, 0) },
 
-    rotationList.Add(new List<Vector3> { new Vector3(-50, 0, 180), new Vector3(-50, 0, -180) });
-    rotationList.Add(new List<Vector3> { new Vector3(-50, 0, -180), new Vector3(-50, 0, 180) });
-    ROTATION_LIST = rotationList;
-  }
+    new List<Vector3> { new Vector3(-50, 0, 180), new Vector3(-50, 0, -180) },
+    new List<Vector3> { new Vector3(-50, 0, -180), new Vector3(-50, 0, 180) },
+  };
   private int _rotationNo;
   #region 初期化
 

@@ -28,7 +28,7 @@ public class JumpFloor : Floor {
         jumpTween = gameObject.transform.GetChild(0).GetComponent<TweenPosition>();
         var to = jumpTween.gameObject.transform.localPosition;
         to.y += 1;
-        jumpTween.@from = jumpTween.transform.localPosition;
+        jumpTween.from = jumpTween.transform.localPosition;
         jumpTween.to = to;
         jumpTween.duration = JUMP_DURATION;
         jumpTween.delay = JUMP_DELAY;

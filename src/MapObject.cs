@@ -73,8 +73,8 @@ public class MapObject : MonoBehaviour {
 
     private void SetAutoMove() {
         _autoMoveTween = gameObject.AddComponent<TweenPosition>();
-        _autoMoveTween.@from = transform.localPosition;
-        _autoMoveTween.to = _autoMoveTween.@from + _distance;
+        _autoMoveTween.from = transform.localPosition;
+        _autoMoveTween.to = _autoMoveTween.from + _distance;
         _autoMoveTween.duration = _duration;
         _autoMoveTween.ignoreTimeScale = false;
         _autoMoveTween.animationCurve = AnimationCurve.EaseInOut(0, 0, 1, 1);

@@ -23,7 +23,7 @@ public class MapObjectPool : MonoBehaviour
   {
     foreach (string typeString in containMapObjectList)
     {
-      MapObjectType type = TypeData.KeyToType<MapObjectType>(typeString);
+      MapObjectType type = typeString.KeyToType<MapObjectType>();
       _pool[type].Add(CreateNewObject(type));
     }
   }
@@ -69,7 +69,7 @@ public class MapObjectPool : MonoBehaviour
     {
       _placedObjectList.Remove(releaseObject);
     }
-    _pool[TypeData.KeyToType<MapObjectType>(releaseObject.name)].Add(releaseObject);
+    _pool[releaseObject.name.KeyToType<MapObjectType>()].Add(releaseObject);
   }
 
   public void UpdateMapObjct()

@@ -25,7 +25,7 @@ public class StageSelectScroll : NGUIScrollView
         // rate scales the first background to the screen width, and displace is half of how far
         // the scaled height overshoots the screen. For example, a 640×1136 sprite on a 1080×2160
         // screen gives rate 1.6875, height 1917 and displace -121.5. On iPads displace is 0.
-        float rate = (float) Screen.width / (float) BackSpriteList[0].width;
+        float rate = (float)Screen.width / BackSpriteList[0].width;
         float neetHeight = BackSpriteList[0].height * rate;
         var displace = neetHeight - Screen.height;
         displace *= 0.5f;

@@ -31,7 +31,7 @@ public class UIAdjuster : MonoBehaviour
 
 	protected virtual void AdjustUI()
 	{
-		_currentAspectRate = (float)Screen.width / (float)Screen.height;
+		_currentAspectRate = (float)Screen.width / Screen.height;
 		_isIpad = _needToSetIpad || SystemInfo.deviceModel.Contains("iPad");
 		// ScreenとDeviceModelではiPad判定できないので、device固有の解像度でも判定
 		if (Mathf.Abs(_currentAspectRate - 3f / 4f) < 0.001f)

@@ -16,7 +16,7 @@ public static class ValueData
 	/// </summary>
 	public static float GetScreenSizeRate(Vector2 basisSize)
 	{
-		float currentAspect = (float)Screen.width / (float)Screen.height;
+		float currentAspect = (float)Screen.width / Screen.height;
 		return currentAspect / (basisSize.x / basisSize.y);
 	}
 
