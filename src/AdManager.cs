@@ -17,11 +17,11 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
 	private static readonly Dictionary<int, List<AdTypeWithScene>> ENABLE_AD_WITH_SCENE_DICT = new Dictionary<int, List<AdTypeWithScene>>()
 	{
-		{ 0, new List<AdTypeWithScene>(){ AdTypeWithScene.Banner, AdTypeWithScene.Splash } },
-		{ 1, new List<AdTypeWithScene>(){ AdTypeWithScene.Banner, AdTypeWithScene.Splash } },
-		{ 2, new List<AdTypeWithScene>(){ AdTypeWithScene.Banner, AdTypeWithScene.Rectangle } },
-        { 3, new List<AdTypeWithScene>(){ AdTypeWithScene.Banner } },
-		{ 4, new List<AdTypeWithScene>(){ AdTypeWithScene.Splash, AdTypeWithScene.Rectangle }},
+		{ SceneNo.TITLE, new List<AdTypeWithScene>(){ AdTypeWithScene.Banner, AdTypeWithScene.Splash } },
+		{ SceneNo.STAGE_SELECT, new List<AdTypeWithScene>(){ AdTypeWithScene.Banner, AdTypeWithScene.Splash } },
+		{ SceneNo.LOAD, new List<AdTypeWithScene>(){ AdTypeWithScene.Banner, AdTypeWithScene.Rectangle } },
+        { SceneNo.GAME, new List<AdTypeWithScene>(){ AdTypeWithScene.Banner } },
+		{ SceneNo.RESULT, new List<AdTypeWithScene>(){ AdTypeWithScene.Splash, AdTypeWithScene.Rectangle }},
         { HIDE_AD_NO, new List<AdTypeWithScene>() },
 	};
 

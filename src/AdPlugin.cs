@@ -11,7 +11,7 @@ public class AdPlugin : NativePlugin
     {
         Debug.Log("ShowSplashAd : " + scene);
 
-        if (scene == 0)
+        if (scene == SceneNo.TITLE)
         {
             // ランキング画面
             SingletonMonoBehaviour<CommonNativeManager>.Instance.CommonAndroidPlugin.Call("showOptionalAdRank");
@@ -40,7 +40,7 @@ public class AdPlugin : NativePlugin
         }
         else
         {
-            UpdateAdInAndroid(3);
+            UpdateAdInAndroid(SceneNo.GAME);
         }
     }
     public void UpdateBannerAd(bool enable)

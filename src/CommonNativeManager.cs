@@ -22,12 +22,12 @@ public class CommonNativeManager : SingletonMonoBehaviour<CommonNativeManager>
     {
         Debug.Log("OnLevelWasLoaded + " + level);
 
-        if (level == 3) //StartGameNoActiveBoard	ゲーム開始	No以下記号の意味変わるので注意
+        if (level == SceneNo.GAME) //StartGameNoActiveBoard	ゲーム開始	No以下記号の意味変わるので注意
         {
             _commonNativePlugin.ReportToFlurry("T_GAME_START");
 			_commonNativePlugin.ReportToFlurry(string.Format("T_GAME_START:Lv{0}", GameCalculator.GetStageNo()));
         }
-        else if (level == 4)	//StartResult	リザルト開始
+        else if (level == SceneNo.RESULT)	//StartResult	リザルト開始
         {
             // プレイカウント計算
             GameDataManager.Instance.IncreasePlayCount();

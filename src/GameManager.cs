@@ -131,7 +131,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 		SingletonMonoBehaviour<GameUIManager>.Instance.PausePanel.SetActive(false);
 		SingletonMonoBehaviour<AdManager>.Instance.UpdatePauseAd(false);
 
-		SingletonMonoBehaviour<BGMManager>.Instance.FadeOutBGM (10);
+		SingletonMonoBehaviour<BGMManager>.Instance.FadeOutBGM (BGMManager.BGM_FADE_SPEED_RATE_IMMEDIATELY);
 
 		float delay = 1.2f;
 

@@ -56,7 +56,7 @@ public class Player : MonoBehaviour {
 	public void Init() {
 		_rigidbody = GetComponent<Rigidbody>();
 		gameObject.tag = "Player";
-		gameObject.layer = 8;
+		gameObject.layer = LayerNo.PLAYER;
 
 		_bodyDict = new Dictionary<BodyType, PlayerBody> ();
 
@@ -140,7 +140,7 @@ public class Player : MonoBehaviour {
 		pos.x = x;
 		pos += _isGroundedPosition;
 
-		return Physics.CheckBox ( pos, _isGroundedBox, Quaternion.identity, ~( 1 << 8 ) );
+		return Physics.CheckBox ( pos, _isGroundedBox, Quaternion.identity, ~LayerMaskNo.PLAYER );
 	}
 
 	/**

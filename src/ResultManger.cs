@@ -19,7 +19,7 @@ public class ResultManger : SingletonMonoBehaviour<ResultManger>
 
 	void Start()
 	{
-		SingletonMonoBehaviour<BGMManager>.Instance.PlayBGM("BGM_Result", 0.9f);
+		SingletonMonoBehaviour<BGMManager>.Instance.PlayBGM("BGM_Result", BGMManager.BGM_FADE_SPEED_RATE_HIGH);
 
 		float score = SingletonMonoBehaviour<CacheManager>.Instance.Score;
 		int stageNo = SingletonMonoBehaviour<CacheManager>.Instance.StageNo;

@@ -33,7 +33,7 @@ public class RunBody : PlayerBody {
 	}
 
 	private void Start() {
-		BGMManager.Instance.PlayBGM( "BGM_InGame", 10f );
+		BGMManager.Instance.PlayBGM( "BGM_InGame", BGMManager.BGM_FADE_SPEED_RATE_IMMEDIATELY );
 	}
 
 	public override Player.BodyType GetBodyType() {

@@ -116,7 +116,7 @@ public class StageSelectManager : SingletonMonoBehaviour<StageSelectManager>
 
 	void Start()
 	{
-		SingletonMonoBehaviour<BGMManager>.Instance.PlayBGM("BGM_Title", 10f);
+		SingletonMonoBehaviour<BGMManager>.Instance.PlayBGM("BGM_Title", BGMManager.BGM_FADE_SPEED_RATE_IMMEDIATELY);
 
 		moveX = Mathf.Abs(stageMenu[1].transform.localPosition.x);
     }
@@ -139,6 +139,6 @@ public class StageSelectManager : SingletonMonoBehaviour<StageSelectManager>
 		SingletonMonoBehaviour<CacheManager>.Instance.StageNo = stageNo;
 		SingletonMonoBehaviour<CacheManager>.Instance.NeetToShowHelp = true;
 		Application.LoadLevelAdditive("Load");
-        SingletonMonoBehaviour<AdManager>.Instance.UpdateAdWithScene (2, true);
+        SingletonMonoBehaviour<AdManager>.Instance.UpdateAdWithScene (SceneNo.LOAD, true);
 	}
 }

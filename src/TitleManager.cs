@@ -15,7 +15,7 @@ public class TitleManager : SingletonMonoBehaviour<TitleManager>
     {
         StartCoroutine(this.DelayMethod(0.02f, () =>
         {
-            SingletonMonoBehaviour<BGMManager>.Instance.PlayBGM("BGM_Title", 10f);
+            SingletonMonoBehaviour<BGMManager>.Instance.PlayBGM("BGM_Title", BGMManager.BGM_FADE_SPEED_RATE_IMMEDIATELY);
         }));
     }
 }
