@@ -27,8 +27,8 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
     private const int HIDE_AD_NO = 1000;
 
-    private bool _isRevewing = true;
-    public bool IsRevewing { get { return _isRevewing; } }
+    private bool _isReviewing = true;
+    public bool IsReviewing { get { return _isReviewing; } }
 
     private void Awake()
     {
@@ -59,14 +59,14 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	/// <summary>
 	/// Android広告ID取得後
 	/// </summary>
-	private void OnInitNative(string isRevewing)
+	private void OnInitNative(string isReviewing)
 	{
-		_isRevewing = (isRevewing == "true");
+		_isReviewing = (isReviewing == "true");
 
 		UpdateAdWithScene(Application.loadedLevel, false);
-		Debug.Log("OnInitNative : " + _isRevewing);
+		Debug.Log("OnInitNative : " + _isReviewing);
 
-        if (!_isRevewing)
+        if (!_isReviewing)
         {
             CARewardHelper.Init();
         }

@@ -5,14 +5,14 @@ public class AudioManager<T> : SingletonMonoBehaviour<T> where T : MonoBehaviour
 
 	/* オーディオ関係 */
 	protected List<AudioSource> _audioSourceList = new List<AudioSource>();
-	protected Dictionary<string,AudioClip> _audoClipDic = new Dictionary<string, AudioClip>();
+	protected Dictionary<string,AudioClip> _audioClipDic = new Dictionary<string, AudioClip>();
 
 	protected string _nextAudioName;
 
 	protected bool _isMute;
 
 	protected int _audioSourceNum;
-	protected float _volumeDefult;
+	protected float _volumeDefault;
 	protected bool _isLoop;
 	protected string _audioDirectoryPath;
 	protected float _pitch = 1.0f;
@@ -30,15 +30,15 @@ public class AudioManager<T> : SingletonMonoBehaviour<T> where T : MonoBehaviour
 		for(int i=0; i<_audioSourceNum; i++){
 			AudioSource newSource = gameObject.AddComponent<AudioSource>();
 			newSource.playOnAwake = false;
-			newSource.volume = _volumeDefult;
+			newSource.volume = _volumeDefault;
 			newSource.loop = _isLoop;
 
 			_audioSourceList.Add(newSource);
 		}
 		
-		object[] AudioClips = Resources.LoadAll(_audioDirectoryPath);
-		foreach(AudioClip i in AudioClips){
-			_audoClipDic[ i.name ] = i;
+		object[] audioClips = Resources.LoadAll(_audioDirectoryPath);
+		foreach(AudioClip i in audioClips){
+			_audioClipDic[ i.name ] = i;
 		}
 	}
 

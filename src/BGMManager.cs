@@ -16,7 +16,7 @@ public class BGMManager : AudioManager<BGMManager> {
 	protected override void Awake(){
 		_audioDirectoryPath = "Audio/BGM";
 		_audioSourceNum = 1;
-		_volumeDefult = 0.5f;
+		_volumeDefault = 0.5f;
 		_isLoop = true;
 		base.Awake();
 	}
@@ -59,7 +59,7 @@ public class BGMManager : AudioManager<BGMManager> {
 		}
 		
 		//存在しないBGMがセットされた場合
-		if( ! _audoClipDic.ContainsKey( bgmName )){
+		if( ! _audioClipDic.ContainsKey( bgmName )){
 			Debug.Log(bgmName + "という名前のBGMがありません");
 			return;
 		}
@@ -81,9 +81,9 @@ public class BGMManager : AudioManager<BGMManager> {
 		if (!_audioSourceList [0].isPlaying || fadeSpeedRate == BGM_FADE_SPEED_RATE_IMMEDIATELY) 
 		{
 			_isFadeOut = false;
-			_audioSourceList [0].volume = _volumeDefult;
+			_audioSourceList [0].volume = _volumeDefault;
 			_nextAudioName = string.Empty;
-			_audioSourceList [0].clip = _audoClipDic [bgmName];
+			_audioSourceList [0].clip = _audioClipDic [bgmName];
 			_audioSourceList [0].Play ();
 		} 
 		else 
@@ -98,7 +98,7 @@ public class BGMManager : AudioManager<BGMManager> {
 	//BGMを止める
 	public void StopBGM() {
 		_audioSourceList[0].Stop();
-		_audioSourceList[0].volume = _volumeDefult;
+		_audioSourceList[0].volume = _volumeDefault;
 		_isFadeOut = false;
 	}
 	

@@ -9,9 +9,9 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
 	private State _state;
 	
 	private static readonly Vector3 DISTANCE = new Vector3(0f, 3.4f, -3.07f);
-	private static readonly Vector3 INITIAL_POSTION = new Vector3(0f, 1.7f, -4f);
-	private const float ANGEL_X = 39.9f;
-	private float _angelX;
+	private static readonly Vector3 INITIAL_POSITION = new Vector3(0f, 1.7f, -4f);
+	private const float ANGLE_X = 39.9f;
+	private float _angleX;
 
 	private const float CHASE_RATE_X = 0.5f;
 	
@@ -29,7 +29,7 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
         _parent = transform.parent.gameObject;
         _parent.transform.rotation = Quaternion.Euler(0, 180, 0);
 
-        transform.localPosition = INITIAL_POSTION;
+        transform.localPosition = INITIAL_POSITION;
 	}
 
     public void Init(Player player)
@@ -39,7 +39,7 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
 
 	void LateUpdate()
 	{
-		if(_player == null || _state == State.EndingRotarion)
+		if(_player == null || _state == State.EndingRotation)
 		{
 			return;
 		}
@@ -50,7 +50,7 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
 		}
 		else if(_state == State.LookAtPlayer)
 		{
-			transform.LookAt(_player.Postion);
+			transform.LookAt(_player.Position);
 		}
 	}
 
@@ -60,24 +60,24 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
 		{
 			transform.parent.position = Vector3.zero;
 		}
-		transform.rotationX(ANGEL_X);
+		transform.rotationX(ANGLE_X);
 		
-		Vector3 currenPosition = _player.Postion;
-		currenPosition.y = DISTANCE.y;
+		Vector3 currentPosition = _player.Position;
+		currentPosition.y = DISTANCE.y;
 
-		currenPosition.x *= CHASE_RATE_X;
-		currenPosition.z += DISTANCE.z;
+		currentPosition.x *= CHASE_RATE_X;
+		currentPosition.z += DISTANCE.z;
 
 		if(SingletonMonoBehaviour<GameManager>.Instance.State == GameState.GameOver)
 		{
-			currenPosition.z = Mathf.Min(currenPosition.z, transform.localPosition.z);
+			currentPosition.z = Mathf.Min(currentPosition.z, transform.localPosition.z);
 		}
 		if(SingletonMonoBehaviour<GameManager>.Instance.State == GameState.GameClear)
 		{
-			currenPosition.z = Mathf.Min(SingletonMonoBehaviour<MapManager>.Instance.StageData.GoalPoint.z + 5f, currenPosition.z);
+			currentPosition.z = Mathf.Min(SingletonMonoBehaviour<MapManager>.Instance.StageData.GoalPoint.z + 5f, currentPosition.z);
 		}
 
-		transform.localPosition = currenPosition;
+		transform.localPosition = currentPosition;
 	}
 	
 	public void Shake(float hypocenter, float intensity)
@@ -89,7 +89,7 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
 		
 		_isShaking = true;
 
-		float distance = Mathf.Abs(hypocenter - _player.Postion.z);
+		float distance = Mathf.Abs(hypocenter - _player.Position.z);
 		intensity = intensity + (1 - distance * 0.5f);
 
 		if(intensity <= 0) return;
@@ -109,7 +109,7 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
 
 	public void MoveStartPoint()
 	{
-		_angelX = transform.rotation.eulerAngles.x;
+		_angleX = transform.rotation.eulerAngles.x;
 		
 		_state = State.Rotate;
 		
@@ -117,7 +117,7 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
 
 		TweenRotation.Begin(_parent, duration, Quaternion.identity);
 		TweenPosition.Begin(gameObject, duration, DISTANCE);
-		TweenRotation.Begin(gameObject, duration, Quaternion.Euler(ANGEL_X, 0f, 0f));
+		TweenRotation.Begin(gameObject, duration, Quaternion.Euler(ANGLE_X, 0f, 0f));
 		
 		StartCoroutine(this.DelayMethod(duration + 0.5f, OnFinishedMoveStartPoint));
 		
@@ -147,12 +147,12 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
 		LookAtPlayer,
 		Rotate,
 		ChasePlayer,
-		EndingRotarion,
+		EndingRotation,
 	}
 
 	public void showEndingCamera()
 	{
-		_state = State.EndingRotarion;
+		_state = State.EndingRotation;
 		
 		Time.timeScale = 0.25f;
 

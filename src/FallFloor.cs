@@ -8,7 +8,7 @@ public class FallFloor : Floor {
     /// <summary>
     /// 床が落ちるまでの時間.
     /// </summary>
-    float FALL_DLEAY { get { return 0.07f / SingletonMonoBehaviour<GameManager>.Instance.GameSpeed; } }
+    float FALL_DELAY { get { return 0.07f / SingletonMonoBehaviour<GameManager>.Instance.GameSpeed; } }
 
     /// <summary>
     /// 落ちているかどうか.
@@ -51,7 +51,7 @@ public class FallFloor : Floor {
         }
 
         _isFalling = true;
-        _fallLimit = FALL_DLEAY;
+        _fallLimit = FALL_DELAY;
     }
 
 

@@ -8,7 +8,7 @@ public class Floor : MapObject {
 
     [SerializeField]
     protected List<Vector3> _childPostionList;
-    protected GameObject _orizinalChild;
+    protected GameObject _originalChild;
 
     [SerializeField]
     [Header("床")]
@@ -25,16 +25,16 @@ public class Floor : MapObject {
         base.Init(objectData);
         foreach (Transform child in transform) {
             if (child.gameObject.tag == "FloorChild") {
-                _orizinalChild = child.gameObject;
+                _originalChild = child.gameObject;
             }
         }
 
         _floorList = new List<GameObject>();
         for (int cnt = 0; cnt < _childPostionList.Count; cnt++) {
-            if (Vector3.Distance(_orizinalChild.transform.localPosition, _childPostionList[cnt]) == 0) {
-                _floorList.Add(_orizinalChild);
+            if (Vector3.Distance(_originalChild.transform.localPosition, _childPostionList[cnt]) == 0) {
+                _floorList.Add(_originalChild);
             } else {
-                var floorObject = Instantiate(_orizinalChild);
+                var floorObject = Instantiate(_originalChild);
                 floorObject.transform.SetParent(transform, true);
                 floorObject.transform.localPosition = _childPostionList[cnt];
                 floorObject.name = cnt.ToString();
@@ -61,7 +61,7 @@ public class Floor : MapObject {
         _isRidingObjectList = new List<bool>();
 
         foreach (var floor in _floorList) {
-            if (floor != _orizinalChild) {
+            if (floor != _originalChild) {
                 Destroy(floor);
             }
         }
@@ -103,23 +103,23 @@ public class Floor : MapObject {
             }
 
             _ridingObjectList[cnt] = ridingObject;
-            SetChilid(_ridingObjectList[cnt], floor);
+            SetChild(_ridingObjectList[cnt], floor);
         }
     }
 
-    protected virtual void SetChilid(GameObject child, GameObject parent) {
+    protected virtual void SetChild(GameObject child, GameObject parent) {
         child.transform.SetParent(parent.transform, true);
     }
 
-    protected void SetIsRidingObject(Vector3 targetPostion) {
-        _isRidingObjectList.Add(GetRidingObject(targetPostion) != null);
+    protected void SetIsRidingObject(Vector3 targetPosition) {
+        _isRidingObjectList.Add(GetRidingObject(targetPosition) != null);
     }
 
     /// <summary>
     /// 上に乗っているオブジェクトを取得
     /// </summary>
-    private GameObject GetRidingObject(Vector3 targetPostion) {
-        RaycastHit hit = PhysicsExtentsion.RaycastAndDraw(targetPostion, new Vector3(0, 1, 0), 10);
+    private GameObject GetRidingObject(Vector3 targetPosition) {
+        RaycastHit hit = PhysicsExtentsion.RaycastAndDraw(targetPosition, new Vector3(0, 1, 0), 10);
         if (hit.collider == null) {
             return null;
         }
@@ -145,7 +145,7 @@ public class Floor : MapObject {
     /// <summary>
     /// ステージ作成時に床の位置を設定.
     /// </summary>
-    protected virtual void SetChildPostion() {
+    protected virtual void SetChildPosition() {
         _childPostionList = new List<Vector3>();
         foreach (Transform child in transform) {
             if (child.gameObject.tag == "FloorChild") {
@@ -225,9 +225,9 @@ public class Floor : MapObject {
     public virtual void CheckRidingObject() {
         _isRidingObjectList = new List<bool>();
 
-        SetChildPostion();
-        foreach (var childPostion in _childPostionList) {
-            SetIsRidingObject(transform.position + childPostion);
+        SetChildPosition();
+        foreach (var childPosition in _childPostionList) {
+            SetIsRidingObject(transform.position + childPosition);
         }
         if (_childPostionList.Count == 0) {
             SetIsRidingObject(transform.position);

@@ -11,20 +11,20 @@ public class GameDataManager : DataManager<GameDataManager>
 	/// プレイ回数を管理するキー
 	/// </summary>
 	private const string PLAY_COUNT_KEY = "PLAY_COUNT_KEY";
-	private const int PLAY_COUNT_DEFULT = 0;
+	private const int PLAY_COUNT_DEFAULT = 0;
 
 	/// <summary>
 	/// ハイスコアを管理するキーのフォーマット
 	/// </summary>
 	private const string HIGH_SCORE_KEY_FORMAT = "HIGH_SCORE_KEY_{0}";
-	private const float HIGH_SCORE_DEFULT = 0.0f;
+	private const float HIGH_SCORE_DEFAULT = 0.0f;
 
 	/// <summary>
 	/// プレイ回数を取得する
 	/// </summary>
 	public int LoadPlayCount ()
 	{
-		return Load (PLAY_COUNT_KEY, PLAY_COUNT_DEFULT);
+		return Load (PLAY_COUNT_KEY, PLAY_COUNT_DEFAULT);
 	}
 	
 	/// <summary>
@@ -41,7 +41,7 @@ public class GameDataManager : DataManager<GameDataManager>
 	/// </summary>
 	public float LoadHighScore(int stageNo)
 	{
-		return Load (string.Format (HIGH_SCORE_KEY_FORMAT, stageNo), HIGH_SCORE_DEFULT);
+		return Load (string.Format (HIGH_SCORE_KEY_FORMAT, stageNo), HIGH_SCORE_DEFAULT);
 	}
 
 	/// <summary>

@@ -8,10 +8,10 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         get { return _state; }
     }
 
-	private const float PLYAER_SPEED = 7.1f;
+	private const float PLAYER_SPEED = 7.1f;
 	public float PlayerSpeed
 	{
-		get { return PLYAER_SPEED * GameSpeed; }
+		get { return PLAYER_SPEED * GameSpeed; }
 	}
 	private float _gameSpeed = 1;
 	public float GameSpeed

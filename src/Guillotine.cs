@@ -37,11 +37,11 @@ public class Guillotine : MapObject
     {
         base.Init(objectData);
 
-        InitBalde();
+        InitBlade();
         SetNextPos();
     }
 
-    private void InitBalde()
+    private void InitBlade()
     {
         Transform child = transform.FindChild("Blade");
         _blade = child.gameObject;

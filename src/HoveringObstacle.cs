@@ -25,7 +25,7 @@ public class HoveringObstacle : LinearMovementObstacle
         base.Init(objectData);
 
         TweenRotation rotation = _propeller.GetComponent<TweenRotation>();
-        rotation.delay = _tweenPostion.delay;
+        rotation.delay = _tweenPosition.delay;
         rotation.PlayForward();
         rotation.ResetToBeginning();
     }

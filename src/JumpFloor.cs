@@ -38,7 +38,7 @@ public class JumpFloor : Floor {
     /// <summary>
     /// ステージ作成時に床の位置を設定.
     /// </summary>
-    protected override void SetChildPostion() {
+    protected override void SetChildPosition() {
         _childPostionList = new List<Vector3>();
     }
 

@@ -3,7 +3,7 @@ using static StageData;
 
 public class LinearMovementObstacle : MapObject
 {
-    protected TweenPosition _tweenPostion;
+    protected TweenPosition _tweenPosition;
     [SerializeField]
     [Header("直線移動")]
     private Vector3 _linearDistance;
@@ -16,20 +16,20 @@ public class LinearMovementObstacle : MapObject
     {
         base.Init(objectData);
 
-        if (_tweenPostion == null)
+        if (_tweenPosition == null)
         {
-            _tweenPostion = gameObject.AddComponent<TweenPosition>();
-            _tweenPostion.duration = _linearDuration / SingletonMonoBehaviour<GameManager>.Instance.GameSpeed;
-            _tweenPostion.delay = _linearDelay / SingletonMonoBehaviour<GameManager>.Instance.GameSpeed;
-            _tweenPostion.ignoreTimeScale = false;
-            _tweenPostion.style = UITweener.Style.Once;
+            _tweenPosition = gameObject.AddComponent<TweenPosition>();
+            _tweenPosition.duration = _linearDuration / SingletonMonoBehaviour<GameManager>.Instance.GameSpeed;
+            _tweenPosition.delay = _linearDelay / SingletonMonoBehaviour<GameManager>.Instance.GameSpeed;
+            _tweenPosition.ignoreTimeScale = false;
+            _tweenPosition.style = UITweener.Style.Once;
         }
 
-        _tweenPostion.from = transform.localPosition;
-        _tweenPostion.to = _tweenPostion.from + _linearDistance;
-        _tweenPostion.enabled = true;
+        _tweenPosition.from = transform.localPosition;
+        _tweenPosition.to = _tweenPosition.from + _linearDistance;
+        _tweenPosition.enabled = true;
 
-        _tweenPostion.PlayForward();
-        _tweenPostion.ResetToBeginning();
+        _tweenPosition.PlayForward();
+        _tweenPosition.ResetToBeginning();
     }
 }

@@ -97,7 +97,7 @@ public class MapManager : SingletonMonoBehaviour<MapManager>
 		SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Change");
 		
         _areaNo++;
-        _objectPool.UpdateMapObjct();
+        _objectPool.UpdateMapObject();
         
         // UIに反映させる.
         SingletonMonoBehaviour<BackgroundManager>.Instance.UpdateUISprite();

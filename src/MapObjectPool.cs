@@ -72,7 +72,7 @@ public class MapObjectPool : MonoBehaviour
     _pool[releaseObject.name.KeyToType<MapObjectType>()].Add(releaseObject);
   }
 
-  public void UpdateMapObjct()
+  public void UpdateMapObject()
   {
     foreach (GameObject mapObject in _placedObjectList)
     {

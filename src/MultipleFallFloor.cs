@@ -23,11 +23,11 @@ public class MultipleFallFloor : FallFloor {
             meshNo = 3;
         }
 
-        _orizinalChild = transform.GetChild(0).gameObject;
-        _orizinalChild.GetComponent<MeshFilter>().sharedMesh = meshList[meshNo];
+        _originalChild = transform.GetChild(0).gameObject;
+        _originalChild.GetComponent<MeshFilter>().sharedMesh = meshList[meshNo];
 
         foreach (Transform child in transform) {
-            child.GetComponent<MeshFilter>().sharedMesh = _orizinalChild.GetComponent<MeshFilter>().sharedMesh;
+            child.GetComponent<MeshFilter>().sharedMesh = _originalChild.GetComponent<MeshFilter>().sharedMesh;
         }
     }
 }

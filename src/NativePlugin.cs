@@ -10,7 +10,7 @@ public class NativePlugin : MonoBehaviour
 	/// <summary>
 	/// Android用プラグインクラス名フォーマット
 	/// </summary>
-	private const string ANDROIND_CLASS_NAME_FORMAT = "jp.torlalix.ImpossibleKart.{0}";
+	private const string ANDROID_CLASS_NAME_FORMAT = "jp.torlalix.ImpossibleKart.{0}";
 
 	/// <summary>
 	/// Android用プラグインのインスタンス
@@ -21,15 +21,15 @@ public class NativePlugin : MonoBehaviour
 	/// プラグインの初期化を行う
 	/// </summary>
 	/// <param name="init">iOS用プラグインの初期化メソッド</param>
-	/// <param name="androindClassName">Androidのプラグインクラス名</param>
-	public void Init (Func<string, IntPtr> init,  string androindClassName = "")
+	/// <param name="androidClassName">Androidのプラグインクラス名</param>
+	public void Init (Func<string, IntPtr> init,  string androidClassName = "")
 	{
 		// With a null or empty class name nothing is created and _androidPlugin stays unset.
-		if (!string.IsNullOrEmpty (androindClassName)) {
-			string androindPluginClassName = string.Format (ANDROIND_CLASS_NAME_FORMAT, androindClassName);
-			Debug.Log ("ネイティブプラグイン名 : " + androindPluginClassName);
+		if (!string.IsNullOrEmpty (androidClassName)) {
+			string androidPluginClassName = string.Format (ANDROID_CLASS_NAME_FORMAT, androidClassName);
+			Debug.Log ("ネイティブプラグイン名 : " + androidPluginClassName);
 	
-			_androidPlugin = new AndroidJavaObject (androindPluginClassName);
+			_androidPlugin = new AndroidJavaObject (androidPluginClassName);
 		}
 	}
 }

@@ -2,17 +2,17 @@ using UnityEngine;
 
 public class ObjectRotation : MonoBehaviour
 {
-	protected static readonly Vector3 AUTO_ROTAION_SPEED = new Vector3(0, -25, 0);
+	protected static readonly Vector3 AUTO_ROTATION_SPEED = new Vector3(0, -25, 0);
 	protected GameObject _target;
 
 	protected const float ROTATION_SPEED_RATE = 30;
 
 	protected Vector3 _touchStartPoint;
-	protected Vector3 _rotationSpeed = AUTO_ROTAION_SPEED;
+	protected Vector3 _rotationSpeed = AUTO_ROTATION_SPEED;
 
 	public virtual void Init()
 	{
-		_rotationSpeed = AUTO_ROTAION_SPEED;
+		_rotationSpeed = AUTO_ROTATION_SPEED;
 	}
 
 	protected virtual void GetTarget()

@@ -21,7 +21,7 @@ public class Obstacle : MapObject
     {
         int no = GameCalculator.GetAreaNo() + 1;
 
-        List<GameObject> _destroyObjectList = new List<GameObject>();
+        List<GameObject> destroyObjectList = new List<GameObject>();
         foreach (Transform child in transform)
         {
             if (child.gameObject.tag == "NoRiding")
@@ -32,12 +32,12 @@ public class Obstacle : MapObject
 
             if (child.gameObject.tag == "Obstacle")
             {
-                _destroyObjectList.Add(child.gameObject);
+                destroyObjectList.Add(child.gameObject);
                 continue;
             }
         }
 
-        foreach (GameObject childObj in _destroyObjectList)
+        foreach (GameObject childObj in destroyObjectList)
         {
             DestroyImmediate(childObj);
         }

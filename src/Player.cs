@@ -42,14 +42,14 @@ public class Player : MonoBehaviour {
 	/**
 	 * プレイヤー の位置情報
 	 */
-	public Vector3 Postion {
+	public Vector3 Position {
 		get {
-			Vector3 postion = transform.position;
+			Vector3 position = transform.position;
 			if ( _currentBodyType == BodyType.CollisionDeath )
 			{
-				postion = _bodyDict [ BodyType.CollisionDeath ].gameObject.transform.position; 
+				position = _bodyDict [ BodyType.CollisionDeath ].gameObject.transform.position; 
 			}
-			return postion;
+			return position;
 		}
 	}
 

@@ -100,11 +100,11 @@ public class ResultUIAdjuster : UIAdjuster
 
         // Rates of 0.97 and up keep the basis layout. Below that, dividing by the rate makes the
         // offsets grow as the rate falls: at 0.8 the phone background moves 40 × 1.25 = 50.
-        float uiScallRate = ValueData.GetScreenSizeRate(ValueData.SCREEN_SIZE_640_1136);
+        float uiScaleRate = ValueData.GetScreenSizeRate(ValueData.SCREEN_SIZE_640_1136);
         // 画面比率が同じのはやらない
-        if (uiScallRate >= 0.97f) return;
+        if (uiScaleRate >= 0.97f) return;
 
-        _resultBack.transform.addLocalPositionY(resultBackMoveDistanceY * (1f / uiScallRate));
+        _resultBack.transform.addLocalPositionY(resultBackMoveDistanceY * (1f / uiScaleRate));
 
         // iPad buttons keep unit scale and get 5% more vertical offset. Phone buttons shrink to
         // the rate squared and get 85% of the offset, so at 0.8 the scale is 0.64 and the retry
@@ -113,18 +113,18 @@ public class ResultUIAdjuster : UIAdjuster
         float addRateY = 1.05f;
         if (!isIpad)
         {
-            buttonScaleRate = uiScallRate * uiScallRate;
+            buttonScaleRate = uiScaleRate * uiScaleRate;
             addRateY = 0.85f;
         }
 
         // いろんなボタンを整える
-        AdJustButton(_retryButton, buttonMoveDistance, uiScallRate, buttonScaleRate, new Vector2(0f, addRateY));
-        AdJustButton(_nextLevelButton, buttonMoveDistance, uiScallRate, buttonScaleRate, new Vector2(0f, addRateY));
+        AdJustButton(_retryButton, buttonMoveDistance, uiScaleRate, buttonScaleRate, new Vector2(0f, addRateY));
+        AdJustButton(_nextLevelButton, buttonMoveDistance, uiScaleRate, buttonScaleRate, new Vector2(0f, addRateY));
         // addRate.x moves the right-hand tweet button by +x and the left-hand title and
         // stage-select buttons by -x; the centre buttons use 0, so they never move sideways.
-        AdJustButton(_tweetButton, buttonMoveDistance, uiScallRate, buttonScaleRate, new Vector2(1f, 1f));
-        AdJustButton(_toTitleButton, buttonMoveDistance, uiScallRate, buttonScaleRate, new Vector2(-1f, 1f));
-        AdJustButton(_toStageSelectButton, buttonMoveDistance, uiScallRate, buttonScaleRate, new Vector2(-1f, 1f));
+        AdJustButton(_tweetButton, buttonMoveDistance, uiScaleRate, buttonScaleRate, new Vector2(1f, 1f));
+        AdJustButton(_toTitleButton, buttonMoveDistance, uiScaleRate, buttonScaleRate, new Vector2(-1f, 1f));
+        AdJustButton(_toStageSelectButton, buttonMoveDistance, uiScaleRate, buttonScaleRate, new Vector2(-1f, 1f));
         
         // On phones, the stage-select button is restacked above the already adjusted title button.
         // The gap is the basis gap of 90 - (-20) = 110 times its scale, which is 70.4 at scale
@@ -142,10 +142,10 @@ public class ResultUIAdjuster : UIAdjuster
     /// <summary>
     /// ボタンの座標とサイズを調整する
     /// </summary>
-    private void AdJustButton(GameObject button, Vector2 buttonMoveDistance, float uiScallRate, float buttonScaleRate, Vector2 addRate)
+    private void AdJustButton(GameObject button, Vector2 buttonMoveDistance, float uiScaleRate, float buttonScaleRate, Vector2 addRate)
     {
-        button.transform.addLocalPositionX(buttonMoveDistance.x * (1f / uiScallRate) * addRate.x);
-        button.transform.addLocalPositionY(buttonMoveDistance.y * (1f / uiScallRate) * addRate.y);
+        button.transform.addLocalPositionX(buttonMoveDistance.x * (1f / uiScaleRate) * addRate.x);
+        button.transform.addLocalPositionY(buttonMoveDistance.y * (1f / uiScaleRate) * addRate.y);
         // Scale is set outright rather than multiplied, so the result depends only on the values
         // InitTransform wrote.
         button.transform.localScale = new Vector3(buttonScaleRate, buttonScaleRate, buttonScaleRate);

@@ -15,10 +15,10 @@ public class RotationObstacle : MapObject
   public override void Init(StageData.ObjectData objectData)
   {
     base.Init(objectData);
-    StartRotataion();
+    StartRotation();
   }
 
-  private void StartRotataion()
+  private void StartRotation()
   {
     if (_tweenRotation == null)
     {
@@ -26,7 +26,7 @@ public class RotationObstacle : MapObject
       _tweenRotation.duration = _rotationTime / SingletonMonoBehaviour<GameManager>.Instance.GameSpeed;
       _tweenRotation.ignoreTimeScale = false;
       _tweenRotation.style = UITweener.Style.Once;
-      EventDelegate.Set(_tweenRotation.onFinished, OnFinishedRotaion);
+      EventDelegate.Set(_tweenRotation.onFinished, OnFinishedRotation);
     }
 
     Vector3 startRotation = transform.rotation.eulerAngles;
@@ -44,8 +44,8 @@ public class RotationObstacle : MapObject
     return Vector3.zero;
   }
 
-  protected virtual void OnFinishedRotaion()
+  protected virtual void OnFinishedRotation()
   {
-    StartRotataion();
+    StartRotation();
   }
 }

@@ -6,7 +6,7 @@ public class SEManager : AudioManager<SEManager> {
 	protected override void Awake(){
 		_audioDirectoryPath = "Audio/SE";
 		_audioSourceNum = 30;
-		_volumeDefult = 1.0f;
+		_volumeDefault = 1.0f;
 		_isLoop = false;
 		base.Awake();
 	}
@@ -21,7 +21,7 @@ public class SEManager : AudioManager<SEManager> {
 		}
 
 		//存在しないSEがセットされた場合
-		if( ! _audoClipDic.ContainsKey( seName )){
+		if( ! _audioClipDic.ContainsKey( seName )){
 			Debug.Log(seName + "という名前のSEがありません");
 			return;
 		}
@@ -65,7 +65,7 @@ public class SEManager : AudioManager<SEManager> {
 	private void Play( AudioSource seSource, float pitch, float volume, string seName ) {
 		
 		seSource.pitch = pitch;
-		seSource.clip = _audoClipDic[seName];
+		seSource.clip = _audioClipDic[seName];
 		seSource.volume = volume;
 		seSource.Play();
 	}

@@ -7,7 +7,7 @@ using System;
 public class SettingDataManager : DataManager<SettingDataManager>
 {
     private const string IS_MUTE_KEY = "IS_MUTE_KEY";
-    private const bool MUTE_DEFULT = false;
+    private const bool MUTE_DEFAULT = false;
 
     private const string LAST_VIEW_DATA_MOVE_APPS_KEY = "LAST_VIEW_DATA_MOVE_APPS_KEY";
 
@@ -18,7 +18,7 @@ public class SettingDataManager : DataManager<SettingDataManager>
 
     public bool LoadIsMute()
     {
-        return this.Load(IS_MUTE_KEY, MUTE_DEFULT);
+        return this.Load(IS_MUTE_KEY, MUTE_DEFAULT);
     }
 
     public void SaveIsMute(bool isMute)

@@ -4,7 +4,7 @@ public class Shadow : MonoBehaviour
 {
   private GameObject   _parent;
   private Vector3      _initialScale;
-  private float        _initialPostionY;
+  private float        _initialPositionY;
   private float        _initialDistanceY;
   private MeshRenderer _meshRenderer;
 
@@ -14,7 +14,7 @@ public class Shadow : MonoBehaviour
     {
       _parent = transform.parent.gameObject;
       _initialScale = transform.localScale;
-      _initialPostionY = transform.position.y;
+      _initialPositionY = transform.position.y;
       _initialDistanceY = (_parent.transform.position.y - transform.position.y);
     }
     else
@@ -29,7 +29,7 @@ public class Shadow : MonoBehaviour
   private void LateUpdate()
   {
     transform.localPosition = Vector3.zero;
-    transform.setPositionY(_initialPostionY);
+    transform.setPositionY(_initialPositionY);
 
     float sub = _parent.transform.position.y - transform.position.y;
     float scale = 1.0f - ((1.0f - (_initialDistanceY / sub)) * 0.4f);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class SingleFallFloor : FallFloor {
 
-    protected override void SetChilid(GameObject child, GameObject parent) {
+    protected override void SetChild(GameObject child, GameObject parent) {
         child.transform.SetParent(_rendererObject.transform, true);
     }
 

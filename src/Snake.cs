@@ -58,8 +58,8 @@ public class Snake : ObstacleFloor
   {
     base.Release();
 
-    _orizinalChild.tag = "FloorChild";
-    _orizinalChild.transform.localPosition = Vector3.zero;
+    _originalChild.tag = "FloorChild";
+    _originalChild.transform.localPosition = Vector3.zero;
   }
 
   private void Update()

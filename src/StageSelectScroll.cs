@@ -26,8 +26,8 @@ public class StageSelectScroll : NGUIScrollView
         // the scaled height overshoots the screen. For example, a 640×1136 sprite on a 1080×2160
         // screen gives rate 1.6875, height 1917 and displace -121.5. On iPads displace is 0.
         float rate = (float)Screen.width / BackSpriteList[0].width;
-        float neetHeight = BackSpriteList[0].height * rate;
-        var displace = neetHeight - Screen.height;
+        float needHeight = BackSpriteList[0].height * rate;
+        var displace = needHeight - Screen.height;
         displace *= 0.5f;
         if (SystemInfo.deviceModel.Contains("iPad"))
         {

@@ -61,7 +61,7 @@ public class StageSelectUIAdjuster : UIAdjuster
             return;
         }
 
-        float uiScallRate = ValueData.GetScreenSizeRate(ValueData.SCREEN_SIZE_640_1136);
+        float uiScaleRate = ValueData.GetScreenSizeRate(ValueData.SCREEN_SIZE_640_1136);
 
         _topPanel.transform.setLocalPositionY(_isIpad ? _topPanelInitialYIpad : _topPanelInitialY);
         _centerPanel.transform.setLocalPositionY(_isIpad ? _centerPanelInitialYIpad : _centerPanelInitialY);
@@ -75,7 +75,7 @@ public class StageSelectUIAdjuster : UIAdjuster
         _bottomPanel.transform.localScale = Vector3.one * addRateForIpad;
 
         // 16:9の場合は全体的に移動しない
-        if (uiScallRate >= 0.87f)
+        if (uiScaleRate >= 0.87f)
         {
             // Rates of 0.87 and up keep the starting heights.
             return;
@@ -86,9 +86,9 @@ public class StageSelectUIAdjuster : UIAdjuster
         {
             // The lift is the move distance times the rate, so it shrinks as the rate drops: rate
             // 0.8 lifts 80 × 0.8 = 64. iPad gets no lift, even below 0.87.
-            _topPanel.transform.addLocalPositionY(_panelMoveDistance * uiScallRate);
-            _centerPanel.transform.addLocalPositionY(_panelMoveDistance * uiScallRate);
-            _bottomPanel.transform.addLocalPositionY(_panelMoveDistance * uiScallRate);
+            _topPanel.transform.addLocalPositionY(_panelMoveDistance * uiScaleRate);
+            _centerPanel.transform.addLocalPositionY(_panelMoveDistance * uiScaleRate);
+            _bottomPanel.transform.addLocalPositionY(_panelMoveDistance * uiScaleRate);
         }
     }
 }

@@ -49,11 +49,11 @@ public class TitleUIAdjuster : UIAdjuster
             return;
         }
 
-        float uiScallRate = ValueData.GetScreenSizeRate(ValueData.SCREEN_SIZE_640_1136);
+        float uiScaleRate = ValueData.GetScreenSizeRate(ValueData.SCREEN_SIZE_640_1136);
 
         // The back layer's Y is set to 1 - (1/rate - 1) × _back3MoveDistance; rate 0.8 gives 1 -
         // 0.25 × 3 = 0.25.
-        var back3MoveDistance = (1f - (((1f / uiScallRate) - 1f) * _back3MoveDistance));
+        var back3MoveDistance = (1f - (((1f / uiScaleRate) - 1f) * _back3MoveDistance));
         _back3.transform.setLocalPositionY(back3MoveDistance);
 
         _bottomButtons.transform.setLocalPositionY(_bottomButtonsBaisisY);

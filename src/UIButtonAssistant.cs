@@ -27,7 +27,7 @@ public class UIButtonAssistant : MonoBehaviour
 
 	private struct ChildSprite
 	{
-		public UISprite Sprete;
+		public UISprite Sprite;
 		public Color InitialSpriteColor;
 	}
 
@@ -63,7 +63,7 @@ public class UIButtonAssistant : MonoBehaviour
 		foreach (UISprite sprite in childSprites)
 		{
 			ChildSprite childSprite = new ChildSprite();
-			childSprite.Sprete = sprite;
+			childSprite.Sprite = sprite;
 			childSprite.InitialSpriteColor = sprite.color;
 			_childSpriteList.Add(childSprite);
 		}
@@ -101,7 +101,7 @@ public class UIButtonAssistant : MonoBehaviour
 
 		foreach (ChildSprite childSprite in _childSpriteList)
 		{
-			childSprite.Sprete.color = childSprite.InitialSpriteColor * buttonColor;
+			childSprite.Sprite.color = childSprite.InitialSpriteColor * buttonColor;
 		}
 	}
 

@@ -68,9 +68,9 @@ public class VerticalHammer : RotationObstacle
     return newRotation;
   }
 
-  protected override void OnFinishedRotaion()
+  protected override void OnFinishedRotation()
   {
-    base.OnFinishedRotaion();
+    base.OnFinishedRotation();
     SingletonMonoBehaviour<CameraController>.Instance.Shake(transform.position.z, 1.0f);
   }
 

@@ -64,11 +64,11 @@ public class NativeTests : GameTest
     {
         Start();
         var ads = SingletonMonoBehaviour<AdManager>.Instance;
-        Assert.False(ads.IsRevewing);
+        Assert.False(ads.IsReviewing);
         Assert.Equal(1, Count("CommonPlugin.updateAd(0)"));
 
         Run("send CommonManager OnInitNative true");
-        Assert.True(ads.IsRevewing);
+        Assert.True(ads.IsReviewing);
         Assert.True(Printed("[log] OnInitNative : True"));
         Assert.Equal(2, Count("CommonPlugin.updateAd(0)"));
     }
