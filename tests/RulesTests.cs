@@ -1,4 +1,4 @@
-// Rules that the jobs rest on and that need no scene: the share text, the leaderboard keys, and
+// Rules that need no scene: the share text, the leaderboard keys, and
 // the best score and play count kept through PlayerPrefs.
 using System;
 using UnityEngine;
