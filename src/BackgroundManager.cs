@@ -75,9 +75,6 @@ public class BackgroundManager : SingletonMonoBehaviour<BackgroundManager> {
 		_cloud1.gameObject.SetActive(false);
 		_cloud2.gameObject.SetActive(false);
 
-		//DynamicBackの物体を取得
-		string tempName = _dynamicBackList[0].Sprite.spriteName;
-
 		foreach ( Transform t in _initialDynamicBacks.transform )
 		{
 			t.GetComponent<UISprite> ().MakePixelPerfect ();
