@@ -11,8 +11,6 @@ public class DynamicBack : MonoBehaviour
 	TweenAlpha _tweenAlpha;
 	TweenScale _tweenScale;
 
-	public UISprite Sprite { get { return _sprite; } }
-
 	public void Init(bool isLeft, float delay)
 	{
 		_childObject = transform.GetChild(0).gameObject;
